@@ -1,0 +1,131 @@
+/*
+ * Lays out one stage widget for each stage whose StageAttribute is Normal in a horizontal row,
+ * widens the content to fit the row and scrolls it to start near the last opened stage. OpenPage
+ * plays the page music and lets the base register keys and the refresh event, then builds the row.
+ * The arrow buttons shift the content 1619 units per press, and ClosePage releases the arrow
+ * listeners, which OpenPage adds again on the next open.
+ */
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class StageSelectPageView : PageViewBase
+{
+    public Transform StageTrans;
+
+    private GridLayoutGroup m_GridLayout;
+
+    private DSGameButton LeftDSGameButton;
+    private DSGameButton RightDSGameButton;
+
+    private DSGameButton RestPlayDSGameButton;
+    protected override void OnRefreshUI(params object[] option)
+    {
+        base.OnRefreshUI(option);
+    }
+
+    public override void Init(params object[] option)
+    {
+        base.Init(option);
+        LeftDSGameButton = gameObject.transform.Find("LeftDSGameButton").GetComponent<DSGameButton>();
+        RightDSGameButton = gameObject.transform.Find("RightDSGameButton").GetComponent<DSGameButton>();
+        RestPlayDSGameButton = gameObject.transform.Find("RestPlayDSGameButton").GetComponent<DSGameButton>();
+        m_GridLayout = gameObject.transform.Find("Content/SelectPoint").GetComponent<GridLayoutGroup>();
+    }
+
+    public override void OpenPage(params object[] option)
+    {
+        Singletone<AudioManager>.Instance.PlayBGM(AudioType.BGM + AudioType.PageBGM);
+        base.OpenPage();
+        LoadStageUI();
+    }
+
+    private void LoadStageUI()
+    {
+        RectTransform StrectTransform = StageTrans.GetComponent<RectTransform>();
+
+        float _Length = 0;
+
+        int BreakStageID = -1;
+
+        // Stages are read by key from 1 up to the dictionary's count, so the keys must run
+        // 1..Count without gaps or the indexer throws KeyNotFoundException.
+        for (int i = 1;i<=Singletone<StageManager>.Instance.Stage_DataDic.Count;i++)
+        {
+            if(Singletone<StageManager>.Instance.Stage_DataDic[i].StageAttribute == StageAttribute.Normal)
+            {
+                GameObject m_GameObject = Singletone<UIManager>.Instance.LoadDynamicWidget(this, "StageUI", StageTrans);
+                StageWidget m_StageWidget = m_GameObject.GetComponent<StageWidget>();
+
+                if(Singletone<StageManager>.Instance.Stage_DataDic[i].StageStateType != StageStateType.LaterOpen)
+                {
+                    // Counting starts at -1, so the result is the zero-based index of the last
+                    // opened stage: three Normal stages not in LaterOpen give 2.
+                    BreakStageID = BreakStageID + 1;
+                }
+
+                m_StageWidget.RefreshState(Singletone<StageManager>.Instance.Stage_DataDic[i]);
+                // Every Normal stage adds one cell plus spacing. With a 300 cell, 20 spacing and
+                // five stages the total is 1600, and the width set below is 1623.
+                _Length = _Length + m_GridLayout.cellSize.x + m_GridLayout.spacing.x;
+            }
+        }
+
+        StrectTransform.sizeDelta = new Vector2(_Length+23, 694);
+
+
+        // Once the count reaches the CG show count minus one, the offset becomes the current
+        // stage's StageID minus 4 when CG_Stage is set (StageID 12 gives 8), and 0 otherwise.
+        if(BreakStageID >= Singletone<CGShowManager>.Instance.cGShows.Count - 1)
+        {
+            if (Singletone<StageManager>.Instance.CG_Stage != null)
+                BreakStageID = Singletone<StageManager>.Instance.CureentStage.StageID - 4 ;
+            else
+                BreakStageID = 0 ;
+        }
+
+        float PosX = (BreakStageID) * (m_GridLayout.cellSize.x + m_GridLayout.spacing.x);
+        StrectTransform.anchoredPosition = new Vector2(-PosX, StrectTransform.anchoredPosition.y);
+
+        LeftDSGameButton.AddEvent(() =>
+        {
+                // The target comes from the position at click time, so a press during a running
+                // tween starts from the midway point. Nothing clamps it to the content width.
+                StrectTransform.DOAnchorPos(new Vector2(StrectTransform.anchoredPosition.x + 1619, StrectTransform.anchoredPosition.y), 0.5f);
+        });
+
+        RightDSGameButton.AddEvent(() =>
+        {
+                StrectTransform.DOAnchorPos(new Vector2(StrectTransform.anchoredPosition.x - 1619, StrectTransform.anchoredPosition.y), 0.5f);
+        });
+
+
+        RestPlayDSGameButton.AddEvent(() =>
+        {
+                Singletone<UIManager>.Instance.AddPage<SelectResetPlayStagePageView, NoAnimationPageControl>();
+        });
+    }
+
+    public override void ClosePage()
+    {
+        base.ClosePage();
+        LeftDSGameButton.RelaseAllListeners();
+        RightDSGameButton.RelaseAllListeners();
+    }
+
+    protected override void SetKeyUI()
+    {
+        base.SetKeyUI();
+
+        KeyUIEvent escapData = new KeyUIEvent();
+        escapData.key_UI_KeyType = Key_UI_KeyType.Escap;
+        escapData.key_UI_UIType = Key_UI_UIType.BackToStart;
+        keyUIEventList.Add(escapData);
+
+        KeyUIEvent SettingData = new KeyUIEvent();
+        SettingData.key_UI_KeyType = Key_UI_KeyType.Tab;
+        SettingData.key_UI_UIType = Key_UI_UIType.Setting;
+        keyUIEventList.Add(SettingData);
+    }
+}

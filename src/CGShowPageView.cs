@@ -271,10 +271,10 @@ public class CGShowPageView : PageViewBase
             CGStaticImage,
             CGBgImage);
         // The right arrow is disabled when there is no BackStage, when SpeicalStageIsPassed is
-        // true, or when this stage's CG state is below UnlockUI.
+        // true, or when this stage's CG state has not passed its first CGJT step.
         if (Singletone<StageManager>.Instance.CG_Stage.BackStage == null ||
            Singletone<StageManager>.Instance.SpeicalStageIsPassed()||
-            Singletone<StageManager>.Instance.CG_Stage.CGShow.m_cGState<CGStateType.UnlockUI)
+            Singletone<StageManager>.Instance.CG_Stage.CGShow.m_cGState<CGState.CGCY)
         {
             RightBtn.enabled = false;
         }

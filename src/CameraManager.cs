@@ -64,7 +64,7 @@ public class CameraManager : Singletone<CameraManager>
     {
         // Input is handled only in the default level state, outside the tutorial, on the battle
         // page, with no message shown and no UI animation running.
-        if (Singletone<LevelManager>.Instance.m_PlayState == default(LevelState)
+        if (Singletone<LevelManager>.Instance.m_PlayState == default(PlayState)
             && !Singletone<TutorialManager>.Instance.IsTutorial
             && Singletone<UIManager>.Instance.m_WindowBase.CurrentPageData.PageName ==  EventTypeName.BattlePageView_Event
             && !Singletone<UIManager>.Instance.IsMessageing

@@ -105,7 +105,7 @@ public class EnemyBase : BoxBase
     /// </summary>
     private void SetState(EnemyState enemyState)
     {
-        if (Singletone<LevelManager>.Instance.m_PlayState != PlayState.Playing ||
+        if (Singletone<LevelManager>.Instance.m_PlayState != PlayState.Progressing ||
             M_EnemyState == EnemyState.EnemyDeath)
             return;
         M_EnemyState = enemyState;

@@ -155,7 +155,7 @@ public class LevelManager : Singletone<LevelManager>
         Singletone<AudioManager>.Instance.InterruptCGSound();
         // Special stages share one BGM; every other stage picks its track from the CGName of its
         // stage CG data.
-        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttributeType.Special)
+        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttribute.Speical)
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.SpeciBGM);
         else
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.BGM +
@@ -193,7 +193,7 @@ public class LevelManager : Singletone<LevelManager>
 
         Singletone<UIManager>.Instance.GoPage<BattlePageView, EnterAnimationPageControl>(UILayer.HudLevel, true);
         Singletone<AudioManager>.Instance.InterruptCGSound();
-        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttributeType.Special)
+        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttribute.Speical)
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.SpeciBGM);
         else
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.BGM +
@@ -231,7 +231,7 @@ public class LevelManager : Singletone<LevelManager>
         Singletone<UIManager>.Instance.GoPage<BattlePageView, EnterAnimationPageControl>(UILayer.HudLevel);
 
         Singletone<AudioManager>.Instance.InterruptCGSound();
-        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttributeType.Special)
+        if (Singletone<StageManager>.Instance.CureentStage.StageAttribute == StageAttribute.Speical)
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.SpeciBGM);
         else
             Singletone<AudioManager>.Instance.PlayBGM(AudioType.BGM +
@@ -559,7 +559,7 @@ public class LevelManager : Singletone<LevelManager>
     /// <summary>
     ///     执行敌人AI
     /// </summary>
-    public void ExcuteEnemyAI(bool isHaveBox, MoveBox moveBox = null)
+    public void ExcuteEnemyAI(bool isHaveBox = false, MoveBox moveBox = null)
     {
         // The enemy acts only if the level has one and it is not in EnemyDeath. With isHaveBox
         // true it gets moveBox, which defaults to null; otherwise it takes its no-box action.

@@ -28,6 +28,9 @@ public class SaveLoad : Singletone<SaveLoad>
 
     public void Init()
     {
+        // Until a game is started or loaded, a blank save stands as the current one.
+        m_SaveObject = new SaveObject();
+        m_SaveObject.Init();
     }
 
     /// <summary>
@@ -188,7 +191,7 @@ public class SaveLoad : Singletone<SaveLoad>
             m_SaveObject = save;
             // A level still in play is ended before the page closes and the loading screen
             // reinitialises from the chosen save.
-            if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Play)
+            if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Progressing)
             {
                 Singletone<LevelManager>.Instance.PlayEnd();
                 Singletone<LevelManager>.Instance.LevelEnd();

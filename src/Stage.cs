@@ -24,7 +24,7 @@ public class Stage
 	{
 		get
 		{
-			if (StageAttribute == StageAttribute.Special)
+			if (StageAttribute == StageAttribute.Speical)
 			{
 				return true;
 			}

@@ -211,23 +211,23 @@ public class StageManager : Singletone<StageManager>
     //存档获取关卡CG关卡
     public void SetMaxCG_Stage()
     {
-        // Ends with the highest ID in the loop's range that is at least UnlockAll and has a CG
+        // Ends with the highest ID in the loop's range that is at least AllOpen and has a CG
         // show. If none matches, CG_Stage and the current stage are left unchanged.
         for (int i = 1; i < Stage_DataDic.Count; i++)
         {
-            if (Stage_DataDic[i].StageStateType >= StageStateType.UnlockAll && Stage_DataDic[i].CGShow != null )
+            if (Stage_DataDic[i].StageStateType >= StageStateType.AllOpen && Stage_DataDic[i].CGShow != null )
             {
                 CG_Stage = Stage_DataDic[i];
             }
         }
     }
     /// <summary>
-    /// True when the stage after the CG stage is special and at least UnlockAll while the stage
+    /// True when the stage after the CG stage is special and at least AllOpen while the stage
     /// after that is still below UnlockUI. CG_Stage must be set before this is called.
     /// </summary>
     public bool SpeicalStageIsPassed()
     {
-        if (Singletone<StageManager>.Instance.CGstage.BackStage != null && Singletone<StageManager>.Instance.CGstage.BackStage.IsSpecial && Singletone<StageManager>.Instance.CGstage.BackStage.StageStateType >= StageStateType.UnlockAll
+        if (Singletone<StageManager>.Instance.CGstage.BackStage != null && Singletone<StageManager>.Instance.CGstage.BackStage.IsSpecial && Singletone<StageManager>.Instance.CGstage.BackStage.StageStateType >= StageStateType.AllOpen
             && Singletone<StageManager>.Instance.CGstage.BackStage.BackStage.StageStateType < StageStateType.UnlockUI)
         {
             return true;

@@ -14,16 +14,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum UILayer
-{
-    SceneLevel,
-    GameLevel,
-    HudLevel,
-    TalkLevel,
-    SystemLevel,
-    MessageLevel,
-}
-
 public class UIManager : Singletone<UIManager>
 {
     /// <summary>
@@ -213,7 +203,7 @@ public class UIManager : Singletone<UIManager>
         m_Current_WindowBase.BackPage(option);
     }
 
-    public void ClosePage(System.Action CallBack)
+    public void ClosePage(System.Action CallBack = null)
     {
         IsUIInAction = true;
         m_Current_WindowBase.ClosePage(CallBack);

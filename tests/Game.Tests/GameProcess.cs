@@ -1,0 +1,36 @@
+/*
+ * Starts the built game (Game.dll beside the tests) as its own process with its own data folder
+ * (GAME_DATA_DIR), types the given commands on its standard input and returns what it printed.
+ */
+using System;
+using System.Diagnostics;
+using System.IO;
+
+public static class GameProcess
+{
+    public static string NewDataDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static string Play(string dataDir, params string[] commands)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = dataDir,
+        };
+        info.Environment["GAME_DATA_DIR"] = dataDir;
+        using Process process = Process.Start(info);
+        var error = process.StandardError.ReadToEndAsync();
+        var output = process.StandardOutput.ReadToEndAsync();
+        foreach (string command in commands) process.StandardInput.WriteLine(command);
+        process.StandardInput.Close();
+        if (!process.WaitForExit(120000)) process.Kill();
+        return output.Result + error.Result;
+    }
+}

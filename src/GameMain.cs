@@ -22,8 +22,8 @@ public class GameMain : MonoBehaviour
         Singletone<DataLoad>.Instance.DataLoadforTxt();
         Singletone<DataLoad>.Instance.AllDataLoad();
 
-        Singletone<AudioManager>.Instance.Init();
         Singletone<OptionManager>.Instance.StartOptionProgress();
+        Singletone<AudioManager>.Instance.Init();
         Singletone<SaveLoad>.Instance.Init();
         Singletone<CGShowManager>.Instance.Init();
         Singletone<TalkManager>.Instance.Init();

@@ -78,7 +78,8 @@ public class GameStartPageView : PageViewBase
         });
         AboutButton.AddEvent(delegate ()
         {
-            AboutImageShow();
+            // The about image slides out from where Init found it, and back on the next click.
+            if (AboutImage.transform.position == OAboutV) EnterAbout(); else AboutImageShow();
         });
     }
 

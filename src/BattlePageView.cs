@@ -22,9 +22,6 @@ public class BattlePageView : PageViewBase
     /// </summary>
     public List<Image> RightFragmentList = new List<Image>();
     public List<Image> RightGoldList = new List<Image>();
-    /// <summary>
-    /// Assigned in the scene, since Init uses it without looking it up.
-    /// </summary>
     public Transform BGTrans;
     private DSGameButton ShowBtn;
     private DSGameButton HideBtn;
@@ -44,6 +41,13 @@ public class BattlePageView : PageViewBase
         LevelName = transform.Find("LevelInfo/LevelName").GetComponent<Label>();
         GameTech = transform.Find("GameTech").GetComponent<DSGameButton>();
         GameGuide = transform.Find("GameGuide").GetComponent<DSGameButton>();
+        // The gold panel and one fragment image per gold ID 1..12 on it and on the right bar.
+        BGTrans = transform.Find("BG");
+        for (int i = 1; i <= 12; i++)
+        {
+            MapFragmentImageList.Add(transform.Find("BG/Fragment" + i).GetComponent<Image>());
+            RightFragmentList.Add(transform.Find("RightTran/Fragment" + i).GetComponent<Image>());
+        }
         BGTrans.gameObject.SetActive(false);
     }
     public override void OpenPage(params object[] option)

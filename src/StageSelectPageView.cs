@@ -32,6 +32,8 @@ public class StageSelectPageView : PageViewBase
         RightDSGameButton = gameObject.transform.Find("RightDSGameButton").GetComponent<DSGameButton>();
         RestPlayDSGameButton = gameObject.transform.Find("RestPlayDSGameButton").GetComponent<DSGameButton>();
         m_GridLayout = gameObject.transform.Find("Content/SelectPoint").GetComponent<GridLayoutGroup>();
+        // The stage widgets go into the grid that lays them out.
+        StageTrans = m_GridLayout.transform;
     }
 
     public override void OpenPage(params object[] option)

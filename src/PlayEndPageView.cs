@@ -20,6 +20,8 @@ public class PlayEndPageView : PageViewBase
     public override void Init(params object[] option)
     {
         base.Init(option);
+        WinView = transform.Find("WinView").GetComponent<Image>();
+        LoseView = transform.Find("LoseView").GetComponent<Image>();
     }
 
     protected override void OnRefreshUI(params object[] option)

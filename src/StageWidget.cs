@@ -29,7 +29,7 @@ public class StageWidget : WidgetBase
         StageDSGameButton.enabled = !isLock;
         StageDSGameButton.AddEvent(() =>
         {
-            Singletone<TalkManager>.Instance.EnterTalkState(Stage.TalkEventID, true, () =>
+            Singletone<TalkManager>.Instance.EnterTalkState(Stage.TalkEventID, false, () =>
             {
                 Singletone<LevelManager>.Instance.StartGameForSelectStage(Stage.StageID);
             });

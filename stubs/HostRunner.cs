@@ -3,7 +3,8 @@
  * GameMain component, runs frames of 1/30 s of game time, and reads typed commands (stdin in Main,
  * or Command(line) from tests): show [path], click <path>, key <KeyCode>, hold/release <KeyCode>,
  * mouse <button>, wait <seconds>, quit. After each command it runs 0.1 s of frames. Paths are
- * relative to GameMain's UIRoot, or start with "GameMain/" for the whole game object tree.
+ * relative to GameMain's UIRoot, or start with "GameMain/" for the whole game object tree; the
+ * n-th of several children with one name is "name#n" (n from 2), as show prints it.
  */
 using System;
 using System.IO;
@@ -112,9 +113,23 @@ public class HostRunner
         GameMain gm = GameMain.Instance;
         if (gm == null) return null;
         if (shown == "GameMain") return gm.transform;
-        if (shown.StartsWith("GameMain/")) return Engine.FindPath(gm.transform, shown.Substring(9));
+        if (shown.StartsWith("GameMain/")) return FindPath(gm.transform, shown.Substring(9));
         if (gm.UIRoot == null) return null;
-        return shown.Length == 0 ? gm.UIRoot.transform : Engine.FindPath(gm.UIRoot.transform, shown);
+        return shown.Length == 0 ? gm.UIRoot.transform : FindPath(gm.UIRoot.transform, shown);
+    }
+
+    static Transform FindPath(Transform t, string path)
+    {
+        foreach (string seg in path.Split('/'))
+        {
+            string name = seg;
+            int n, hash = seg.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(seg.Substring(hash + 1), out n)) name = seg.Substring(0, hash); else n = 1;
+            Transform found = null;
+            foreach (Transform k in t) if (k.name == name && --n == 0) { found = k; break; }
+            if ((t = found) == null) return null;
+        }
+        return t;
     }
 
     void Show(string arg)
@@ -131,9 +146,24 @@ public class HostRunner
         if (!t.gameObject.activeSelf) return;
         CanvasGroup g = t.gameObject.Get(typeof(CanvasGroup)) as CanvasGroup;
         bool hidden = g != null && g.enabled && g.alpha <= 0f;
-        if (path.Length > 0) Console.WriteLine(path + Describe(t.gameObject) + (hidden ? " (hidden)" : ""));
+        if (path.Length > 0) Console.WriteLine(path + Describe(t.gameObject) + Cell(t) + (hidden ? " (hidden)" : ""));
         if (hidden) return;
-        foreach (Transform k in t) Walk(k, path.Length == 0 ? k.name : path + "/" + k.name);
+        System.Collections.Generic.Dictionary<string, int> seen = new System.Collections.Generic.Dictionary<string, int>();
+        foreach (Transform k in t)
+        {
+            int n;
+            seen[k.name] = n = seen.TryGetValue(k.name, out n) ? n + 1 : 1;
+            string name = n == 1 ? k.name : k.name + "#" + n;
+            Walk(k, path.Length == 0 ? name : path + "/" + name);
+        }
+    }
+
+    // What the screen shows of the level: the map cell each piece on the level root stands on.
+    static string Cell(Transform t)
+    {
+        if (t.parent == null || t.parent.name != "LevelRoot" || t.name == "MapBG" || t.name.Contains("ID:")) return "";
+        float size = Singletone<LevelManager>.Instance.LevelNormalCount;
+        return " at (" + Math.Round(t.localPosition.x / size) + "," + Math.Round(t.localPosition.y / size) + ")";
     }
 
     static string Describe(GameObject go)

@@ -1,0 +1,63 @@
+/*
+ * Stage 1 played from the title with typed input: to a win (achievement, autosave, CG page, stage
+ * 2 opened once the CG steps are through) and to a loss in the pitfall (the stage restarts and
+ * the replay opens the guide button).
+ */
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class PlayTests
+{
+    public static readonly string[] ToStageOne =
+    {
+        "click SceneLevel/GameStartPageView/Button", "wait 3",
+        "click GameLevel/StageSelectPageView/Content/SelectPoint/StageUI/StageDSGameButton", "wait 1",
+        "key Space", "wait 1", "key Space", "wait 1",
+    };
+
+    public static readonly string[] WinStageOne = ToStageOne.Concat(new[]
+    {
+        "key RightArrow", "wait 1", "click HudLevel/TutorialPageView/BG/BG/Button", "wait 1",
+        "show HudLevel/BattlePageView/LevelInfo",
+        "key RightArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 2",
+        "show TalkLevel",
+        "hold Space", "wait 1.2", "release Space", "wait 0.5",
+        "hold Space", "wait 1.2", "release Space", "wait 0.5",
+        "hold Space", "wait 1.2", "release Space", "wait 0.5",
+        "key Escape", "wait 1",
+    }).ToArray();
+
+    [Fact]
+    public void StageOneIsWonFromTheTitle()
+    {
+        string dir = GameProcess.NewDataDir();
+        string output = GameProcess.Play(dir, WinStageOne.Concat(new[] { "show GameLevel" }).ToArray());
+
+        Assert.Contains("LevelInfo/LevelName \"Level 1 - The Cellar\"", output);
+        Assert.Contains("Achievement set: ACH_PASS_1", output);
+        Assert.Contains("TalkLevel/CGShowPageView", output);
+        Assert.True(File.Exists(Path.Combine(dir, "SaveData", "Save0.sav")));
+        string stageSelect = output.Substring(output.LastIndexOf("> show GameLevel"));
+        Assert.Equal(2, Regex.Matches(stageSelect, "StageUI/StageDSGameButton \\[DSGameButton\\]").Count);
+    }
+
+    [Fact]
+    public void StepIntoThePitfallLosesAndRestartsTheStage()
+    {
+        string output = GameProcess.Play(GameProcess.NewDataDir(), ToStageOne.Concat(new[]
+        {
+            "show HudLevel/BattlePageView/GameGuide",
+            "key DownArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 1.2",
+            "show HudLevel/PlayEndPageView", "wait 2", "show HudLevel",
+        }).ToArray());
+
+        Assert.Contains("HudLevel/BattlePageView/GameGuide\n", output);
+        Assert.Contains("HudLevel/PlayEndPageView/LoseView", output);
+        string restarted = output.Substring(output.LastIndexOf("> show HudLevel"));
+        Assert.DoesNotContain("PlayEndPageView", restarted);
+        Assert.Contains("HudLevel/BattlePageView/GameGuide [DSGameButton]", restarted);
+        Assert.DoesNotContain("ACH_PASS_1", output);
+    }
+}

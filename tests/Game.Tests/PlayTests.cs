@@ -40,7 +40,7 @@ public class PlayTests
         Assert.Contains("TalkLevel/CGShowPageView", output);
         Assert.True(File.Exists(Path.Combine(dir, "SaveData", "Save0.sav")));
         string stageSelect = output.Substring(output.LastIndexOf("> show GameLevel"));
-        Assert.Equal(2, Regex.Matches(stageSelect, "StageUI/StageDSGameButton \\[DSGameButton\\]").Count);
+        Assert.Equal(2, Regex.Matches(stageSelect, "StageUI(#\\d)?/StageDSGameButton \\[DSGameButton\\]").Count);
     }
 
     [Fact]

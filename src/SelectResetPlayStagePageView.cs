@@ -14,6 +14,11 @@ public class SelectResetPlayStagePageView : PageViewBase
     {
         base.Init(option);
         CloseBtn = transform.Find("CloseBtn").GetComponent<DSGameButton>();
+        // One widget per stage under StageContent, named after its stage ID.
+        foreach (int stageID in Singletone<StageManager>.Instance.Stage_DataDic.Keys)
+        {
+            transform.Find("StageContent/" + stageID).GetComponent<ResetPlayStageWidget>();
+        }
         // GetComponentsInChildren skips inactive objects by default, so widgets inactive at this
         // point are never initialised or refreshed.
         resetPlayStageWidgetArray = transform.Find("StageContent").GetComponentsInChildren<ResetPlayStageWidget>();

@@ -41,9 +41,9 @@ public class WindowBase
         GameObject page = UnityEngine.Object.Instantiate(Singletone<ResourceLoadManager>.Instance.ResourceLoadUIPrefabs(typeof(PV).Name)) as GameObject;
         page.name = typeof(PV).Name;
         page.transform.SetParent(WindowTransform, false);
-        page.SetActive(false);
         PageData pageData = new PageData { PageName = page.name, PageViewBase = page.GetComponent<PV>(), PageControlBase = new PC(), Options = options };
         pageData.PageControlBase.InitPageControl(pageData.PageViewBase);
+        page.SetActive(false);
         PageList.Add(pageData);
         return pageData;
     }

@@ -11,7 +11,7 @@ using UnityEngine;
 
 public class PageViewBase : MonoBehaviour
 {
-    public List<GameObject> widgetControlList;
+    public List<GameObject> widgetControlList = new List<GameObject>();
 
     public virtual void OnEnterAnimationStart()
     {

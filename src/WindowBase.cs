@@ -106,6 +106,8 @@ public class WindowBase
         DestoryWindw();
         Singletone<UIManager>.Instance.SwitchWindow(target);
         PageData page = target.CurrentPageData;
+        // A page left showing under an added one (the settings) is closed before it opens again.
+        page.PageControlBase.CloseAllPage();
         page.PageControlBase.Open(null, page.Options);
     }
 

@@ -80,7 +80,7 @@ namespace DG.Tweening
             while (waypoint < reached && !killed)
             {
                 waypoint++;
-                if (onWaypointChange != null) onWaypointChange(waypoint);
+                if (onWaypointChange != null) DOTweenComponent.Safe(() => onWaypointChange(waypoint));
             }
         }
     }
@@ -116,7 +116,14 @@ namespace DG.Tweening
             if (t.killed) return;
             t.killed = true;
             tweens.Remove(t);
-            if (t.onComplete != null) t.onComplete();
+            if (t.onComplete != null) Safe(() => t.onComplete());
+        }
+
+        // As DOTween's safe mode: an error inside a tween callback is logged and the tweens go on.
+        internal static void Safe(Action callback)
+        {
+            try { callback(); }
+            catch (Exception e) { UnityEngine.Debug.LogWarning("DOTween: an error inside a tween callback was taken care of: " + e.Message); }
         }
 
         void Update()

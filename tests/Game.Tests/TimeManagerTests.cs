@@ -5,6 +5,7 @@
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class TimeManagerTests
 {
     [Fact]

@@ -1,7 +1,8 @@
 /*
- * The level rules as typed play meets them: a box stops at the map's edge and follows a drag,
- * gold is picked up and cracked floor falls in behind the player, the guard chases and hits the
- * player or dies under a pushed box, and the special stage ends once its goals hold boxes.
+ * The level rules as typed play meets them: a box stops at the map's edge or another box and
+ * follows a drag, a wall stops the player, gold is picked up and cracked floor falls in behind the
+ * player, the guard chases and hits the player or dies under a pushed box, and the special stage
+ * ends once its goals hold boxes.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -65,6 +66,7 @@ public class RuleTests
             .Concat(Keys("RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow")).Concat(new[] { Root }).ToArray());
 
         Assert.Contains("Boss(Clone) at (3,1)", After(output, Root, 1));
+        Assert.Contains("Player(Clone) at (2,2)", After(output, Root, 1));
         Assert.Contains("HudLevel/PlayEndPageView/LoseView", output);
         Assert.Contains("Boss(Clone) at (5,1)", After(output, Root, 2));
         string pushed = After(output, Root, 3);
@@ -80,11 +82,14 @@ public class RuleTests
                 "UpArrow", "RightArrow", "RightArrow", "DownArrow"))
             .Concat(new[] { "wait 2", "hold Space", "wait 1.2", "release Space", "wait 0.5", "hold Space", "wait 1.2", "release Space", "wait 0.5",
                 "hold Space", "wait 1.2", "release Space", "wait 0.5", "click TalkLevel/CGShowPageView/Point/Down/RightBtn", "wait 1",
-                "show HudLevel/BattlePageView/LevelInfo", "key RightArrow", "wait 1", "key RightArrow", "wait 2", "show HudLevel/BattlePageView/LevelInfo" })
+                "show HudLevel/BattlePageView/LevelInfo", "key UpArrow", "wait 1", Root, "key RightArrow", "wait 1", "key RightArrow", "wait 2", "show HudLevel/BattlePageView/LevelInfo" })
             .ToArray());
 
         Assert.Contains("Achievement set: ACH_KILL_2", output);
         Assert.Contains("LevelName \"Level 3 - The Store Room\"", output);
+        string blocked = After(output, Root);
+        Assert.Contains("Box(Clone)#2 at (0,1)", blocked);
+        Assert.Contains("Player(Clone) at (0,0)", blocked);
         Assert.Contains("Achievement set: ACH_PASS_3", output);
         Assert.Contains("LevelName \"Level 4 - The Gate\"", After(output, "show HudLevel/BattlePageView/LevelInfo", 3));
     }

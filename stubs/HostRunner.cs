@@ -37,7 +37,12 @@ public class HostRunner
         // The scene: GameMain with its UI root and level root, whose authored children the
         // placeholder rule stands in for.
         GameObject main = new GameObject("GameMain");
-        new GameObject("UIRoot").MarkAuto().transform.SetParent(main.transform, false);
+        GameObject uiRoot = new GameObject("UIRoot").MarkAuto();
+        uiRoot.transform.SetParent(main.transform, false);
+        // The scene keeps the loading image hidden until a load shows it.
+        GameObject loading = new GameObject("LoadingImage").MarkAuto();
+        loading.transform.SetParent(uiRoot.transform, false);
+        loading.SetActive(false);
         new GameObject("LevelManager").MarkAuto().transform.SetParent(main.transform, false);
         main.AddComponent<GameMain>();
         Frames(1);

@@ -7,6 +7,7 @@
  * n-th of several children with one name is "name#n" (n from 2), as show prints it.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -130,9 +131,7 @@ public class HostRunner
             string name = seg;
             int n, hash = seg.LastIndexOf('#');
             if (hash > 0 && int.TryParse(seg.Substring(hash + 1), out n)) name = seg.Substring(0, hash); else n = 1;
-            Transform found = null;
-            foreach (Transform k in t) if (k.name == name && --n == 0) { found = k; break; }
-            if ((t = found) == null) return null;
+            if ((t = Engine.Child(t, name, n)) == null) return null;
         }
         return t;
     }
@@ -153,7 +152,7 @@ public class HostRunner
         bool hidden = g != null && g.enabled && g.alpha <= 0f;
         if (path.Length > 0) Console.WriteLine(path + Describe(t.gameObject) + Cell(t) + (hidden ? " (hidden)" : ""));
         if (hidden) return;
-        System.Collections.Generic.Dictionary<string, int> seen = new System.Collections.Generic.Dictionary<string, int>();
+        Dictionary<string, int> seen = new Dictionary<string, int>();
         foreach (Transform k in t)
         {
             int n;

@@ -362,9 +362,10 @@ namespace UnityEngine
                 if (k.gameObject.activeSelf && !k.gameObject.destroyed && k.p == g.transform) Activation(k.gameObject, on);
         }
 
-        internal static Transform Child(Transform t, string n)
+        // The nth live child of that name (the first by default).
+        internal static Transform Child(Transform t, string n, int nth = 1)
         {
-            foreach (Transform k in t.kids) if (k.gameObject.name == n && !k.destroyed) return k;
+            foreach (Transform k in t.kids) if (k.gameObject.name == n && !k.destroyed && --nth == 0) return k;
             return null;
         }
         // Find by path without creating anything (used by the host runner and GameObject.Find).

@@ -1,6 +1,7 @@
 /*
  * Starts the built game (Game.dll beside the tests) as its own process with its own data folder
  * (GAME_DATA_DIR), types the given commands on its standard input and returns what it printed.
+ * After cuts that output from the last time a command was typed.
  */
 using System;
 using System.Diagnostics;
@@ -33,4 +34,6 @@ public static class GameProcess
         if (!process.WaitForExit(120000)) process.Kill();
         return output.Result + error.Result;
     }
+
+    public static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
 }

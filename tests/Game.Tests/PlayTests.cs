@@ -39,7 +39,7 @@ public class PlayTests
         Assert.Contains("Achievement set: ACH_PASS_1", output);
         Assert.Contains("TalkLevel/CGShowPageView", output);
         Assert.True(File.Exists(Path.Combine(dir, "SaveData", "Save0.sav")));
-        string stageSelect = output.Substring(output.LastIndexOf("> show GameLevel"));
+        string stageSelect = GameProcess.After(output, "show GameLevel");
         Assert.Equal(2, Regex.Matches(stageSelect, "StageUI(#\\d)?/StageDSGameButton \\[DSGameButton\\]").Count);
     }
 
@@ -55,7 +55,7 @@ public class PlayTests
 
         Assert.Contains("HudLevel/BattlePageView/GameGuide\n", output);
         Assert.Contains("HudLevel/PlayEndPageView/LoseView", output);
-        string restarted = output.Substring(output.LastIndexOf("> show HudLevel"));
+        string restarted = GameProcess.After(output, "show HudLevel");
         Assert.DoesNotContain("PlayEndPageView", restarted);
         Assert.Contains("HudLevel/BattlePageView/GameGuide [DSGameButton]", restarted);
         Assert.DoesNotContain("ACH_PASS_1", output);

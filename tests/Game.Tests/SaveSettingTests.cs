@@ -25,8 +25,6 @@ public class SaveSettingTests
         "click SceneLevel/SaveInfomationPageView/SaveObjTran/SaveFileUI/LoadBtn",
     };
 
-    static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
-
     [Fact]
     public void GameSavedToSlotOneLoadsWithItsProgressAfterRestart()
     {
@@ -42,7 +40,7 @@ public class SaveSettingTests
         }).ToArray());
         Assert.Contains("SaveFileUI/LoadBtn/Text \"Save_1\"", second);
         Assert.Contains("MegContent \"Load this save?\"", second);
-        string stageSelect = After(second, "show GameLevel");
+        string stageSelect = GameProcess.After(second, "show GameLevel");
         Assert.Equal(2, Regex.Matches(stageSelect, "StageUI(#\\d)?/StageDSGameButton \\[DSGameButton\\]").Count);
     }
 
@@ -60,7 +58,7 @@ public class SaveSettingTests
 
         Assert.Contains("MegContent \"Delete this save?\"", output);
         Assert.Contains("MegContent \"The autosave cannot be deleted.\"", output);
-        Assert.DoesNotContain("SaveFileUI", After(output, "show SceneLevel/SaveInfomationPageView/SaveObjTran"));
+        Assert.DoesNotContain("SaveFileUI", GameProcess.After(output, "show SceneLevel/SaveInfomationPageView/SaveObjTran"));
         Assert.False(File.Exists(Path.Combine(dir, "SaveData", "Save1.sav")));
         Assert.True(File.Exists(Path.Combine(dir, "SaveData", "Save0.sav")));
     }
@@ -99,8 +97,8 @@ public class SaveSettingTests
         Assert.Contains("MegContent \"Leave this level?\"", output);
         Assert.Contains("SystemLevel/SettingPageView\n", output);
         Assert.Contains("> show SystemLevel\nSystemLevel\n>", output);
-        Assert.DoesNotContain("BattlePageView", After(output, "show HudLevel"));
+        Assert.DoesNotContain("BattlePageView", GameProcess.After(output, "show HudLevel"));
         Assert.Contains("MegContent \"Go back to the title screen?\"", output);
-        Assert.Contains("SceneLevel/GameStartPageView/Button [DSGameButton]", After(output, "show SceneLevel"));
+        Assert.Contains("SceneLevel/GameStartPageView/Button [DSGameButton]", GameProcess.After(output, "show SceneLevel"));
     }
 }

@@ -7,8 +7,6 @@ using Xunit;
 
 public class StoryTests
 {
-    static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
-
     [Fact]
     public void TalkAdvancesLineByLineAndTheLevelStartsWhenItEnds()
     {
@@ -20,9 +18,9 @@ public class StoryTests
 
         Assert.Contains("MoveTran/Name \"Mira\"", output);
         Assert.Contains("MoveTran/Content \"Where am I? The door is on the far side.\"", output);
-        string second = After(output, "show TalkLevel/TalkPageView/MoveTran");
+        string second = GameProcess.After(output, "show TalkLevel/TalkPageView/MoveTran");
         Assert.Contains("MoveTran/Content \"Watch your step, the floor is weak here.\"", second);
-        string level = After(output, "show\n");
+        string level = GameProcess.After(output, "show\n");
         Assert.DoesNotContain("TalkPageView", level);
         Assert.Contains("LevelName \"Level 1 - The Cellar\"", level);
     }
@@ -38,11 +36,11 @@ public class StoryTests
         }).ToArray());
 
         Assert.Contains("DetailGuideTitle \"Moving\"", output);
-        string second = After(output, "show HudLevel/GameGuidePageView/BG/RightTran");
+        string second = GameProcess.After(output, "show HudLevel/GameGuidePageView/BG/RightTran");
         Assert.Contains("DetailGuideTitle \"Cracked floor\"", second);
         Assert.Contains("DetailGuidePlane/LeftDG [DSGameButton]", second);
         Assert.DoesNotContain("RightDG [DSGameButton]", second);
-        Assert.DoesNotContain("GameGuidePageView", After(output, "show HudLevel"));
+        Assert.DoesNotContain("GameGuidePageView", GameProcess.After(output, "show HudLevel"));
     }
 
     [Fact]
@@ -63,8 +61,8 @@ public class StoryTests
             "show TalkLevel/CGShowPageView/Point");
 
         Assert.Contains("StageContent/4/Text \"4\"", second);
-        Assert.DoesNotContain("TutorialPageView", After(second, "show HudLevel"));
-        string cg = After(second, "show TalkLevel/CGShowPageView/Point");
+        Assert.DoesNotContain("TutorialPageView", GameProcess.After(second, "show HudLevel"));
+        string cg = GameProcess.After(second, "show TalkLevel/CGShowPageView/Point");
         Assert.Contains("Point/Right/YTBtn [DSGameButton]", cg);
         Assert.DoesNotContain("SwitchAniBtn [LangClickDSButton]", cg);
     }

@@ -34,6 +34,6 @@ public enum AIState { Search, Battle }
 
 public enum PlayerAniState { None, Idle, Move, Push }
 
-public enum PlayState { Progressing, Pause, End }
+public enum PlayState { Progressing, End }
 
 public enum GuideType { Tech, Guide }

@@ -189,8 +189,8 @@ public class StageManager : Singletone<StageManager>
     public void EnterStage()
     {
         Singletone<AudioManager>.Instance.PlaySound(AudioType.RefreshLevel);
-        // The restart runs only while the level is paused; otherwise only the sound plays.
-        if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Pause)
+        // The restart runs only while the level is in play; otherwise only the sound plays.
+        if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Progressing)
         {
             Singletone<LevelManager>.Instance.PlayEnd();
 

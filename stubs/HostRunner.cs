@@ -188,8 +188,9 @@ public class HostRunner
         return sb.ToString();
     }
 
-    // A click as the EventSystem delivers it: the mouse button goes down for a frame, and the
-    // object gets pointer enter (after exit on the object hovered before), down, up and click.
+    // A click as the EventSystem delivers it: the object gets pointer enter (after exit on the
+    // object hovered before) and down with the mouse button going down, a frame runs with the
+    // button held, then the button is released and the object gets up and click.
     void Click(string arg)
     {
         string shown;
@@ -214,10 +215,10 @@ public class HostRunner
             Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(e));
         }
         Send<IPointerDownHandler>(go, h => h.OnPointerDown(e));
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
         Frames(1);
         Input.Release(KeyCode.Mouse0);
+        Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
+        Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
     }
 
     static void Send<T>(GameObject go, Action<T> call) where T : class

@@ -1,7 +1,7 @@
 /*
  * Stage 1 played from the title with typed input: to a win (achievement, autosave, CG page, stage
- * 2 opened once the CG steps are through) and to a loss in the pitfall (the stage restarts and
- * the replay opens the guide button).
+ * 2 opened once the CG steps are through), to a loss in the pitfall (the stage restarts and
+ * the replay opens the guide button), and restarted from the HUD's replay button.
  */
 using System.IO;
 using System.Linq;
@@ -41,6 +41,21 @@ public class PlayTests
         Assert.True(File.Exists(Path.Combine(dir, "SaveData", "Save0.sav")));
         string stageSelect = GameProcess.After(output, "show GameLevel");
         Assert.Equal(2, Regex.Matches(stageSelect, "StageUI(#\\d)?/StageDSGameButton \\[DSGameButton\\]").Count);
+    }
+
+    [Fact]
+    public void HudReplayPutsThePlayerBackOnTheStartCell()
+    {
+        string output = GameProcess.Play(GameProcess.NewDataDir(), ToStageOne.Concat(new[]
+        {
+            "key DownArrow", "wait 1", "show GameMain/LevelManager/LevelRoot",
+            "click HudLevel/BattlePageView/RePlayBtn", "wait 1", "show GameMain/LevelManager/LevelRoot",
+        }).ToArray());
+
+        string restarted = GameProcess.After(output, "show GameMain/LevelManager/LevelRoot");
+        Assert.Contains("Player(Clone) at (0,0)", output.Substring(0, output.LastIndexOf("> click")));
+        Assert.Contains("Player(Clone) at (0,1)", restarted);
+        Assert.Single(Regex.Matches(restarted, "Player\\(Clone\\) at"));
     }
 
     [Fact]

@@ -12,11 +12,15 @@ public class StoryTests
     {
         string output = GameProcess.Play(GameProcess.NewDataDir(),
             "click SceneLevel/GameStartPageView/Button", "wait 3",
-            "click GameLevel/StageSelectPageView/Content/SelectPoint/StageUI/StageDSGameButton", "wait 1",
-            "show TalkLevel", "mouse left", "wait 1", "show TalkLevel/TalkPageView/MoveTran",
+            "click GameLevel/StageSelectPageView/Content/SelectPoint/StageUI/StageDSGameButton", "show TalkLevel",
+            "wait 1", "show TalkLevel/TalkPageView/MoveTran", "mouse left", "wait 1", "show TalkLevel/TalkPageView/MoveTran",
             "key Space", "wait 1", "show");
 
-        Assert.Contains("MoveTran/Name \"Mira\"", output);
+        string typing = GameProcess.After(output, "show TalkLevel\n");
+        typing = typing.Substring(0, typing.IndexOf("> wait"));
+        Assert.Contains("MoveTran/Name \"Mira\"", typing);
+        Assert.Matches("MoveTran/Content \"Wh[^\"]*\"", typing);
+        Assert.DoesNotContain("The door is on the far side.", typing);
         Assert.Contains("MoveTran/Content \"Where am I? The door is on the far side.\"", output);
         string second = GameProcess.After(output, "show TalkLevel/TalkPageView/MoveTran");
         Assert.Contains("MoveTran/Content \"Watch your step, the floor is weak here.\"", second);

@@ -119,21 +119,9 @@ public class HostRunner
         GameMain gm = GameMain.Instance;
         if (gm == null) return null;
         if (shown == "GameMain") return gm.transform;
-        if (shown.StartsWith("GameMain/")) return FindPath(gm.transform, shown.Substring(9));
+        if (shown.StartsWith("GameMain/")) return Engine.FindPath(gm.transform, shown.Substring(9));
         if (gm.UIRoot == null) return null;
-        return shown.Length == 0 ? gm.UIRoot.transform : FindPath(gm.UIRoot.transform, shown);
-    }
-
-    static Transform FindPath(Transform t, string path)
-    {
-        foreach (string seg in path.Split('/'))
-        {
-            string name = seg;
-            int n, hash = seg.LastIndexOf('#');
-            if (hash > 0 && int.TryParse(seg.Substring(hash + 1), out n)) name = seg.Substring(0, hash); else n = 1;
-            if ((t = Engine.Child(t, name, n)) == null) return null;
-        }
-        return t;
+        return shown.Length == 0 ? gm.UIRoot.transform : Engine.FindPath(gm.UIRoot.transform, shown);
     }
 
     void Show(string arg)

@@ -368,13 +368,16 @@ namespace UnityEngine
             foreach (Transform k in t.kids) if (k.gameObject.name == n && !k.destroyed && --nth == 0) return k;
             return null;
         }
-        // Find by path without creating anything (used by the host runner and GameObject.Find).
+        // Find by path without creating anything (used by the host runner); a segment "name#n"
+        // is the nth child of that name (n from 2).
         public static Transform FindPath(Transform t, string path)
         {
             foreach (string seg in path.Split('/'))
             {
-                if (t == null) return null;
-                t = Child(t, seg);
+                string name = seg;
+                int n, hash = seg.LastIndexOf('#');
+                if (hash > 0 && int.TryParse(seg.Substring(hash + 1), out n)) name = seg.Substring(0, hash); else n = 1;
+                if ((t = Child(t, name, n)) == null) return null;
             }
             return t;
         }

@@ -1,7 +1,8 @@
 /*
  * Starts the built game (Game.dll beside the tests) as its own process with its own data folder
  * (GAME_DATA_DIR), types the given commands on its standard input and returns what it printed.
- * After cuts that output from the last time a command was typed.
+ * After cuts that output from the last time a command was typed; OutputOf cuts what one typing
+ * of it printed.
  */
 using System;
 using System.Diagnostics;
@@ -36,4 +37,13 @@ public static class GameProcess
     }
 
     public static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
+
+    // What the nth typing of a command printed, up to the next command.
+    public static string OutputOf(string output, string command, int nth = 1)
+    {
+        int at = -1;
+        for (int i = 0; i < nth; i++) at = output.IndexOf("> " + command, at + 1);
+        int end = output.IndexOf("\n> ", at + 1);
+        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
+    }
 }

@@ -53,7 +53,7 @@ public class PlayTests
         }).ToArray());
 
         string restarted = GameProcess.After(output, "show GameMain/LevelManager/LevelRoot");
-        Assert.Contains("Player(Clone) at (0,0)", output.Substring(0, output.LastIndexOf("> click")));
+        Assert.Contains("Player(Clone) at (0,0)", GameProcess.OutputOf(output, "show GameMain/LevelManager/LevelRoot"));
         Assert.Contains("Player(Clone) at (0,1)", restarted);
         Assert.Single(Regex.Matches(restarted, "Player\\(Clone\\) at"));
     }

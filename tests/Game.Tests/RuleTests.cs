@@ -12,15 +12,6 @@ public class RuleTests
 {
     const string Root = "show GameMain/LevelManager/LevelRoot";
 
-    // What the nth typing of a command printed, up to the next command.
-    static string OutputOf(string output, string command, int nth = 1)
-    {
-        int at = -1;
-        for (int i = 0; i < nth; i++) at = output.IndexOf("> " + command, at + 1);
-        int end = output.IndexOf("\n> ", at + 1);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-    }
-
     static IEnumerable<string> Keys(params string[] keys) => keys.SelectMany(k => new[] { "key " + k, "wait 1" });
 
     static readonly string[] ToStageTwo = PlayTests.WinStageOne.Concat(new[]
@@ -37,10 +28,10 @@ public class RuleTests
             "key UpArrow", "wait 1", Root, "hold Space", "key DownArrow", "wait 1", "release Space", Root,
         }).ToArray());
 
-        string pushed = OutputOf(output, Root, 1);
+        string pushed = GameProcess.OutputOf(output, Root, 1);
         Assert.Contains("Box(Clone) at (1,2)", pushed);
         Assert.Contains("Player(Clone) at (1,1)", pushed);
-        string dragged = OutputOf(output, Root, 2);
+        string dragged = GameProcess.OutputOf(output, Root, 2);
         Assert.Contains("Box(Clone) at (1,1)", dragged);
         Assert.Contains("Player(Clone) at (1,0)", dragged);
     }
@@ -53,8 +44,8 @@ public class RuleTests
             .Concat(Keys("RightArrow", "UpArrow")).Concat(new[] { "click HudLevel/TutorialPageView/BG/BG/Button", "wait 1", Root })
             .Concat(Keys("DownArrow", "RightArrow", "RightArrow")).Concat(new[] { Root }).Concat(Keys("RightArrow")).ToArray());
 
-        Assert.DoesNotContain("BoxGold(Clone)", OutputOf(output, Root, 1));
-        Assert.Contains("MapPitfall(Clone)(3,1)", OutputOf(output, Root, 2));
+        Assert.DoesNotContain("BoxGold(Clone)", GameProcess.OutputOf(output, Root, 1));
+        Assert.Contains("MapPitfall(Clone)(3,1)", GameProcess.OutputOf(output, Root, 2));
         Assert.Contains("Achievement set: ACH_FRAGMENT_1", output);
         Assert.Contains("Achievement set: ACH_PASS_1", output);
     }
@@ -67,11 +58,11 @@ public class RuleTests
             .Concat(Keys("RightArrow", "RightArrow")).Concat(new[] { "show HudLevel/PlayEndPageView", "wait 2.5", Root })
             .Concat(Keys("RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow")).Concat(new[] { Root }).ToArray());
 
-        Assert.Contains("Boss(Clone) at (3,1)", OutputOf(output, Root, 1));
-        Assert.Contains("Player(Clone) at (2,2)", OutputOf(output, Root, 1));
+        Assert.Contains("Boss(Clone) at (3,1)", GameProcess.OutputOf(output, Root, 1));
+        Assert.Contains("Player(Clone) at (2,2)", GameProcess.OutputOf(output, Root, 1));
         Assert.Contains("HudLevel/PlayEndPageView/LoseView", output);
-        Assert.Contains("Boss(Clone) at (5,1)", OutputOf(output, Root, 2));
-        string pushed = OutputOf(output, Root, 3);
+        Assert.Contains("Boss(Clone) at (5,1)", GameProcess.OutputOf(output, Root, 2));
+        string pushed = GameProcess.OutputOf(output, Root, 3);
         Assert.DoesNotContain("Boss(Clone)", pushed);
         Assert.Contains("Box(Clone) at (5,1)", pushed);
     }
@@ -89,10 +80,10 @@ public class RuleTests
 
         Assert.Contains("Achievement set: ACH_KILL_2", output);
         Assert.Contains("LevelName \"Level 3 - The Store Room\"", output);
-        string blocked = OutputOf(output, Root);
+        string blocked = GameProcess.OutputOf(output, Root);
         Assert.Contains("Box(Clone)#2 at (0,1)", blocked);
         Assert.Contains("Player(Clone) at (0,0)", blocked);
         Assert.Contains("Achievement set: ACH_PASS_3", output);
-        Assert.Contains("LevelName \"Level 4 - The Gate\"", OutputOf(output, "show HudLevel/BattlePageView/LevelInfo", 3));
+        Assert.Contains("LevelName \"Level 4 - The Gate\"", GameProcess.OutputOf(output, "show HudLevel/BattlePageView/LevelInfo", 3));
     }
 }

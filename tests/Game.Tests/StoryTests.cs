@@ -16,8 +16,7 @@ public class StoryTests
             "wait 1", "show TalkLevel/TalkPageView/MoveTran", "mouse left", "wait 1", "show TalkLevel/TalkPageView/MoveTran",
             "key Space", "wait 1", "show");
 
-        string typing = GameProcess.After(output, "show TalkLevel\n");
-        typing = typing.Substring(0, typing.IndexOf("> wait"));
+        string typing = GameProcess.OutputOf(output, "show TalkLevel\n");
         Assert.Contains("MoveTran/Name \"Mira\"", typing);
         Assert.Matches("MoveTran/Content \"Wh[^\"]*\"", typing);
         Assert.DoesNotContain("The door is on the far side.", typing);

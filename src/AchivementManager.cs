@@ -167,6 +167,8 @@ public class AchivementManager : Singletone<AchivementManager>
     /// <param name="stage"></param>
     public void StageUnlockAchivement(Stage stage)
     {
+        // A custom stage has no stage_Data, so it has no achievements to unlock.
+        if (stage.stage_Data == null) return;
         // The pass achievement is always attempted first. The two calls after it read LevelManager
         // as it is at the time of the call, so they must run before that state is reset for
         // another stage.

@@ -115,6 +115,8 @@ public class CameraManager : Singletone<CameraManager>
     }
     private void FixLimit(float x, float y)
     {
+        // A follow tween still running would overwrite the position set here.
+        MainCamera.transform.DOKill();
         // Each axis is clamped on its own; if the map is narrower than the view, leftLimit exceeds
         // rightLimit and the right check, running second, wins.
         if (x < leftLimit)

@@ -29,8 +29,7 @@ public class EnemyAI
 
     /// <summary>
     /// Step count chosen by the latest MoveAniLock call: Speed normally, ScSpeed near the end of
-    /// the route. The waypoint callback uses it to map a waypoint number back to a LockPlayPath
-    /// index.
+    /// the route. MoveAniLock compares against it to show the speed-up once.
     /// </summary>
     int CurrentSpeed = 0;
 
@@ -171,8 +170,8 @@ public class EnemyAI
             }
 
             // Unlike EnemyMoveForMoved, the route fields are kept here, so EnemyFollowToHit reuses
-            // the current route and Step for as long as that route still contains the player's
-            // tile.
+            // the current route and Step for as long as the player's tile is still ahead on that
+            // route.
             StartPursue();
 
 
@@ -241,6 +240,8 @@ public class EnemyAI
         }
         else
         {
+            // Route searches only step onto BattleSB tiles, so the battle range is filled here too.
+            UpdateSB(m_EnemyAI_Data.BattleRange, BattleSB, aIState);
             Type2LockShow(false);
 
             EnemyFollowToHit();
@@ -254,14 +255,14 @@ public class EnemyAI
 
 
     /// <summary>
-    /// Replans only when the player's tile is missing from the stored route, so a player who stays
-    /// on the route is chased along it without a new search. Each start direction clears PathList
+    /// Replans only when the player's tile is missing from the part of the stored route not yet
+    /// walked, so a player who stays ahead on the route is chased along it without a new search. Each start direction clears PathList
     /// but keeps FastPathList, so GetFastPath keeps the shortest route over all four; on a tie the
     /// earlier direction (Down, Up, Left, Right) wins.
     /// </summary>
     private void EnemyFollowToHit()
     {
-        if (!FastPathList.Contains(Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.ID))
+        if (FastPathList.IndexOf(Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.ID) < Step)
         {
             LockPlayPath.Clear();
             PathList.Clear();
@@ -296,13 +297,13 @@ public class EnemyAI
             // measured from where the enemy stood.
             BeforeX = m_EnemyBase.m_CurrentMP.X;
             BeforeY = m_EnemyBase.m_CurrentMP.Y;
-            // Runs for each waypoint p the tween reaches. After MoveAniLock, Step - CurrentSpeed
-            // is the first tile of this move, so index = Step - (CurrentSpeed - p); e.g. Step 5
-            // and CurrentSpeed 2 give indexes 3 and 4 for p = 0 and 1.
+            // Runs for each waypoint p the tween reaches. After MoveAniLock, Step minus the tiles
+            // of this move is its first tile, so index = Step - (MovePathForWin.Count - p); e.g.
+            // Step 5 and a move of 2 tiles give indexes 3 and 4 for p = 0 and 1.
             MoveAniLock((int p) =>
             {
                 //敌人走到玩家位置前触发
-                int index = Step - (CurrentSpeed - p);
+                int index = Step - (MovePathForWin.Count - p);
 
                 // Reaching the player's tile stops the tween and wins from the tile before it:
                 // waypoint p - 1 within this move, or the enemy's m_CurrentMP when p is 0.
@@ -401,12 +402,11 @@ public class EnemyAI
         }
         for (int i = BeforeStep; i < AfterStep; i++)
         {
-            // When the route ends before the step count runs out, the last waypoint slot and the
-            // last recorded tile are set to the route's final tile, and the loop stops.
+            // When the route ends before the step count runs out, the waypoints are cut to the
+            // tiles taken, which end on the route's final tile, and the loop stops.
             if (i >= LockPlayPath.Count)
             {
-                movePath[movePath.Length - 1] = new Vector3(LockPlayPath[LockPlayPath.Count - 1].X, LockPlayPath[LockPlayPath.Count - 1].Y, -10);
-                MovePathForWin[MovePathForWin.Count - 1] = LockPlayPath[LockPlayPath.Count - 1];
+                System.Array.Resize(ref movePath, i - BeforeStep);
                 break;
             }
             else

@@ -43,7 +43,7 @@ public class EnemyBase : BoxBase
     public EnemyBase(int EnemyID)
     {
         m_EnemyAttribute_Data = DataToObject<EnemyAttribute_Data>.GetDataForID(EnemyID);
-        EnemyID = m_EnemyAttribute_Data.ID;
+        this.EnemyID = m_EnemyAttribute_Data.ID;
         Name = m_EnemyAttribute_Data.Name;
         AIID = m_EnemyAttribute_Data.AIID;
         M_EnemyState = EnemyState.Idle;
@@ -182,6 +182,7 @@ public class EnemyBase : BoxBase
                 if (MPForwardSceneBase.CunrrentBox.Count > 0)
                 {
                     SetState(EnemyState.EnemyDeath);
+                    return;
                 }
 
                 if (MPForwardSceneBase is Wall)

@@ -512,7 +512,9 @@ public class LevelManager : Singletone<LevelManager>
         if (m_playerBase != null && m_PlayState == PlayState.Progressing) m_playerBase.PlayerMove();
 
         //调试使用
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.K)) Win();
+#endif
     }
 
     public void PlayEnd()

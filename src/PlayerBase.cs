@@ -263,10 +263,7 @@ public class PlayerBase
 		{
 			if (boxBase is MoveBox)
 			{
-				if (HandboxBase != null && boxBase.ID == HandboxBase.ID)
-				{
-					HandboxBase = boxBase;
-				}
+				HandboxBase = boxBase;
 				(boxBase as MoveBox).BoxMove(m_player_MoveDirect);
 				return false;
 			}

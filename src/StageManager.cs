@@ -108,8 +108,8 @@ public class StageManager : Singletone<StageManager>
             Stage_DataDic[Singletone<SaveLoad>.Instance.CurrentSaveObject.SaveStageInforList[i].StageID].IsOpenSkipMessage = Singletone<SaveLoad>.Instance.CurrentSaveObject.SaveStageInforList[i].IsOpenSkipMessage == 0 ? true : false;
         }
         // Later IDs overwrite earlier ones, so the current stage ends as the highest-numbered
-        // stage in this range whose state is at least UnlockUI.
-        for (int i = 1; i < Stage_DataDic.Count; i++)
+        // stage, the last one included, whose state is at least UnlockUI.
+        for (int i = 1; i <= Stage_DataDic.Count; i++)
         {
             if (Stage_DataDic[i].StageStateType >= StageStateType.UnlockUI)
             {
@@ -172,7 +172,8 @@ public class StageManager : Singletone<StageManager>
             Stage tempStage = Singletone<StageManager>.Instance.Stage_DataDic[_stage.StageID + 1];
             if (tempStage.IsSpecial)
             {
-                tempStage = Singletone<StageManager>.Instance.Stage_DataDic[_stage.StageID + 2];
+                // A special last stage has nothing after it, so the stage returns itself.
+                tempStage = tempStage.BackStage ?? _stage;
             }
             return tempStage;
         }
@@ -211,9 +212,9 @@ public class StageManager : Singletone<StageManager>
     //存档获取关卡CG关卡
     public void SetMaxCG_Stage()
     {
-        // Ends with the highest ID in the loop's range that is at least AllOpen and has a CG
+        // Ends with the highest ID, the last one included, that is at least AllOpen and has a CG
         // show. If none matches, CG_Stage and the current stage are left unchanged.
-        for (int i = 1; i < Stage_DataDic.Count; i++)
+        for (int i = 1; i <= Stage_DataDic.Count; i++)
         {
             if (Stage_DataDic[i].StageStateType >= StageStateType.AllOpen && Stage_DataDic[i].CGShow != null )
             {
@@ -228,7 +229,7 @@ public class StageManager : Singletone<StageManager>
     public bool SpeicalStageIsPassed()
     {
         if (Singletone<StageManager>.Instance.CGstage.BackStage != null && Singletone<StageManager>.Instance.CGstage.BackStage.IsSpecial && Singletone<StageManager>.Instance.CGstage.BackStage.StageStateType >= StageStateType.AllOpen
-            && Singletone<StageManager>.Instance.CGstage.BackStage.BackStage.StageStateType < StageStateType.UnlockUI)
+            && (Singletone<StageManager>.Instance.CGstage.BackStage.BackStage == null || Singletone<StageManager>.Instance.CGstage.BackStage.BackStage.StageStateType < StageStateType.UnlockUI))
         {
             return true;
         }

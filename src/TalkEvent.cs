@@ -84,9 +84,6 @@ public class TalkEvent {
         //对话完成判定
         if (IsTalking == false )
         {
-
-            Singletone<AudioManager>.Instance.PlaySpeak(CurrentTalk.Sound, CurrentTalk.Isloop);
-
             if (CurrentTalkCount >= talkList.Count)
             {
                 IsTalking = false;
@@ -105,6 +102,7 @@ public class TalkEvent {
             {
                 //跳转下一句对话
                 CurrentTalk = talkList[CurrentTalkCount];
+                Singletone<AudioManager>.Instance.PlaySpeak(CurrentTalk.Sound, CurrentTalk.Isloop);
                 TalkEventAnimator.PlayTalkAnimation();
                 if (talk_complete_action != null)
                 {

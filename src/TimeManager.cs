@@ -89,17 +89,19 @@ public class TimeManager : Singletone<TimeManager>
                 // Due times use scaled Time.time, unlike the play time above.
                 if (Time.time>=item.Value.EndTime)
                 {
-                    item.Value.ExcuteAction();
                     DeleteKey = item.Key;
                     // Only the first due entry runs this frame. It is removed after the loop
-                    // because a dictionary cannot change while it is being enumerated.
+                    // because a dictionary cannot change while it is being enumerated, and
+                    // before its action runs, so the action can queue itself again.
                     break;
                 }
             }
 
             if (GameDelyDic.ContainsKey(DeleteKey))
             {
+                UpdateDaleyEvent dueEvent = GameDelyDic[DeleteKey];
                 GameDelyDic.Remove(DeleteKey);
+                dueEvent.ExcuteAction();
             }
         }
     }

@@ -40,13 +40,13 @@ public class TutorialManager :Singletone<TutorialManager>
     //存档初始化
     public void SaveInit()
     {
-        // Saved entries are matched by position, not by ID, so the saved list must hold at least
-        // as many entries as the table, in table order.
+        // Saved entries are matched by position, not by ID; table rows past the end of an older
+        // saved list start as None.
         if (Singletone<SaveLoad>.Instance.CurrentSaveObject.tutorials.Count > 0)
         {
             for (int i = 0; i < tutorialList.Count; i++)
             {
-                tutorialList[i].tutorialType = (TutorialType)Singletone<SaveLoad>.Instance.CurrentSaveObject.tutorials[i].tutorialType;
+                tutorialList[i].tutorialType = i < Singletone<SaveLoad>.Instance.CurrentSaveObject.tutorials.Count ? (TutorialType)Singletone<SaveLoad>.Instance.CurrentSaveObject.tutorials[i].tutorialType : TutorialType.None;
             }
         }
         else

@@ -2,11 +2,13 @@
  * Starts the built game (Game.dll beside the tests) as its own process with its own data folder
  * (GAME_DATA_DIR), types the given commands on its standard input and returns what it printed.
  * After cuts that output from the last time a command was typed; OutputOf cuts what one typing
- * of it printed.
+ * of it printed. StartHere starts the game inside the test process instead, on a fresh engine
+ * with no manager or listener left from an earlier start.
  */
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 
 public static class GameProcess
 {
@@ -15,6 +17,19 @@ public static class GameProcess
         string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         return dir;
+    }
+
+    public static void StartHere()
+    {
+        UnityEngine.Engine.Reset();
+        foreach (Type type in typeof(GameMain).Assembly.GetTypes())
+        {
+            if (type.GetConstructor(Type.EmptyTypes) == null || type.IsAbstract || type.IsValueType || type.ContainsGenericParameters) continue;
+            typeof(Singletone<>).MakeGenericType(type).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        EventManager.EventDict.Clear();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+        new HostRunner().Start();
     }
 
     public static string Play(string dataDir, params string[] commands)

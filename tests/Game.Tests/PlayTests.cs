@@ -1,7 +1,7 @@
 /*
  * Stage 1 played from the title with typed input: to a win (achievement, autosave, CG page, stage
- * 2 opened once the CG steps are through), to a loss in the pitfall (the stage restarts and
- * the replay opens the guide button), and restarted from the HUD's replay button.
+ * 2 opened once the CG steps are through), to a loss in the pitfall (the K key wins nothing, the
+ * stage restarts and the replay opens the guide button), and restarted from the HUD's replay button.
  */
 using System.IO;
 using System.Linq;
@@ -63,7 +63,7 @@ public class PlayTests
     {
         string output = GameProcess.Play(GameProcess.NewDataDir(), ToStageOne.Concat(new[]
         {
-            "show HudLevel/BattlePageView/GameGuide",
+            "show HudLevel/BattlePageView/GameGuide", "key K", "wait 1",
             "key DownArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 1.2",
             "show HudLevel/PlayEndPageView", "wait 2", "show HudLevel",
         }).ToArray());

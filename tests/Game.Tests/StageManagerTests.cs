@@ -1,9 +1,11 @@
 /*
  * Inside one started game: the stage table, read through SaveWrite's decryption, links its stages
  * so the forward and back steps pass over the special stage and stop at the ends, and passing a
- * stage opens the next one and makes it current.
+ * stage opens the next one and makes it current. A loaded save reaches the last stage, as current
+ * and as CG stage, and its tutorial steps from an older, shorter table leave the new rows at
+ * None; a special last stage ends the links and the CG steps. A talk plays the voice of the line
+ * it shows.
  */
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +15,7 @@ public class StageManagerTests
     [Fact]
     public void LinksStepOverTheSpecialStageAndProgressOpensTheNext()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", GameProcess.NewDataDir());
-        new HostRunner().Start();
+        GameProcess.StartHere();
         StageManager stages = Singletone<StageManager>.Instance;
 
         Assert.Equal(4, stages.Stage_DataDic.Count);
@@ -31,5 +32,40 @@ public class StageManagerTests
         Assert.Equal(StageStateType.AllOpen, stages.Stage_DataDic[1].StageStateType);
         Assert.Equal(StageStateType.UnlockUI, stages.Stage_DataDic[2].StageStateType);
         Assert.Same(stages.Stage_DataDic[2], stages.CureentStage);
+    }
+
+    [Fact]
+    public void ALoadedSaveReachesTheLastStageAndASpecialLastStageEndsTheLinks()
+    {
+        GameProcess.StartHere();
+        StageManager stages = Singletone<StageManager>.Instance;
+        Singletone<SaveLoad>.Instance.CurrentSaveObject.tutorials.Add(new Save_Tutorial { tutorialType = (int)TutorialType.Used });
+        Singletone<TutorialManager>.Instance.SaveInit();
+        Assert.Equal(TutorialType.Used, Singletone<TutorialManager>.Instance.TutorialList[0].tutorialType);
+        Assert.Equal(TutorialType.None, Singletone<TutorialManager>.Instance.TutorialList[1].tutorialType);
+        Singletone<SaveLoad>.Instance.CurrentSaveObject.SaveStageInforList.Add(new SaveStage
+        { StageID = 4, StageState = (int)StageStateType.AllOpen, StageAttribute = (int)StageAttribute.Normal });
+
+        stages.UpdateStageForSaveInit();
+        Assert.Same(stages.Stage_DataDic[4], stages.CureentStage);
+        stages.SetMaxCG_Stage();
+        Assert.Same(stages.Stage_DataDic[4], stages.CG_Stage);
+
+        stages.Stage_DataDic[4].ChangeStageAttribute(StageAttribute.Speical);
+        Assert.Same(stages.Stage_DataDic[3], stages.GetBackStage(stages.Stage_DataDic[3]));
+        stages.CG_Stage = stages.Stage_DataDic[3];
+        Assert.True(stages.SpeicalStageIsPassed());
+    }
+
+    [Fact]
+    public void TalkPlaysTheVoiceOfTheLineItShows()
+    {
+        GameProcess.StartHere();
+        TalkEvent talk = new TalkEvent(1);
+        talk.Start_TalkAction(null);
+        talk.Next_TalkAction(null);
+        talk.UIEndTalk();
+        talk.Next_TalkAction(null);
+        Assert.Equal("talk_2", GameMain.Instance.gameObject.GetComponents<AudioSource>()[2].clip.name);
     }
 }

@@ -105,6 +105,7 @@ public class AddFightDSButton : DSBaseButton
     {
         base.OnPointerExit(eventData);
     }
+    private bool IsPowerFull;
     private void Update()
     {
         if (Count > 0)
@@ -117,14 +118,16 @@ public class AddFightDSButton : DSBaseButton
             else if (ButtonImage.fillAmount >= 1)
             {
                 ExcuteEvent(2);
-                // Plays on every frame the fill stays at 1 or more.
-                Singletone<AudioManager>.Instance.PlaySound(AudioType.PowerFull);
+                // Plays once as the fill reaches 1, not on every frame it stays there.
+                if (!IsPowerFull)
+                    Singletone<AudioManager>.Instance.PlaySound(AudioType.PowerFull);
             }
             else
             {
                 ExcuteEvent(0);
                 Speed = 1.5f;
             }
+            IsPowerFull = ButtonImage.fillAmount >= 1;
         }
 
         // First phase: once the fill reaches 1, action 0 fires, Count becomes 1 and the charge

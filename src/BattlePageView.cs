@@ -54,8 +54,9 @@ public class BattlePageView : PageViewBase
     {
         base.OpenPage();
         // Hidden on every open as well as in Init, so the panel starts closed each time the page
-        // opens.
+        // opens, with the flag to match.
         BGTrans.gameObject.SetActive(false);
+        ISshow = false;
         // Show and hide both route to ShowGold, which toggles rather than forcing a state.
         ShowBtn.AddEvent(delegate ()
         {

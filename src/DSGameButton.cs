@@ -194,9 +194,9 @@ public class DSGameButtonForText : DSGameButton
     }
     public override void OnPointerEnter(PointerEventData eventData)
     {
+        // The base handler already plays the hover sound.
         base.OnPointerEnter(eventData);
         ButtonLabel.color = new Color(1, 1, 1, 1f);
-        Singletone<AudioManager>.Instance.PlaySound(AudioType.HoverButton);
     }
 
     public override void OnSelect(BaseEventData eventData)

@@ -91,10 +91,15 @@ public class GameGuidePageView : PageViewBase
 
     private void ShowDetailGuide()
     {
-        // On the first page there is nothing to the left, so that arrow is disabled.
+        // On the first page there is nothing to the left, so that arrow is disabled; likewise
+        // the right one on the last page or with no guides.
         if(Count <= 0)
         {
             LeftDG.enabled = false;
+        }
+        if (Count >= Singletone<LevelManager>.Instance.GameGuideList.Count - 1)
+        {
+            RightDG.enabled = false;
         }
         GuidePlane.alpha = 0;
         DetailGuidePlane.DOFade(1, 0.8f);

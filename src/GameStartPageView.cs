@@ -91,7 +91,7 @@ public class GameStartPageView : PageViewBase
 
     public void AboutImageShow()
     {
-        AboutImage.DOKill();
+        AboutImage.transform.DOKill();
         // Only when the image object is active does it slide back over 0.3 s, and its Image
         // component is disabled once the move completes.
         if (AboutImage.gameObject.activeSelf)
@@ -104,7 +104,7 @@ public class GameStartPageView : PageViewBase
     }
     private void EnterAbout()
     {
-        AboutImage.DOKill();
+        AboutImage.transform.DOKill();
         AboutImage.enabled = true;
         AboutImage.transform.DOMove(AboutTrans.position, 0.3f).OnComplete(delegate () 
         {

@@ -238,8 +238,8 @@ public class KeyUIManager : Singletone<KeyUIManager>
     }
     public void SetKeyBand(List<KeyUIEvent> keyUIEventList, bool IsHaveBottomKeyNotice)
     {
-        // An empty list hides the bar by alpha only, and leaves IsBand and any running tween as
-        // they were.
+        // An empty list hides the bar through CloseHide, which also stops its tween and clears
+        // IsBand.
         if (keyUIEventList.Count > 0)
         {
             IsBand = IsHaveBottomKeyNotice;
@@ -275,7 +275,7 @@ public class KeyUIManager : Singletone<KeyUIManager>
         }
         else
         {
-            NoticeCanvasGroup.alpha = 0;
+            CloseHide();
         }
 
 
@@ -291,9 +291,8 @@ public class KeyUIManager : Singletone<KeyUIManager>
     bool IsBand;
     void MoveShow()
     {
-        // GetAxis is positive only for rightward or upward movement. A Mouse X of -0.5 with a
-        // Mouse Y of 0 does not reshow the bar.
-        if (Input.GetAxis("Mouse X") > 0 || Input.GetAxis("Mouse Y") > 0)
+        // Movement in any direction reshows the bar.
+        if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
         {
             if (IsFade && IsBand)
             {
@@ -306,6 +305,8 @@ public class KeyUIManager : Singletone<KeyUIManager>
     void ShowBar()
     {
         IsFade = false;
+        // A fade chain from an earlier show is stopped, so it cannot hide this one early.
+        NoticeCanvasGroup.DOKill();
         NoticeCanvasGroup.alpha = 1;
         // The bar is set to full alpha, and fading from 1 to 1 over 3 s simply holds it there. It
         // then fades to 0 over 3 s, so it is visible for about 6 s before IsFade becomes true.

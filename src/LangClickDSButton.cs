@@ -100,6 +100,8 @@ public class LangClickDSButton : DSBaseButton
         HandleManager.Instance.RemoveHandle(this);
         LangButtonImage.enabled = false;
         UpButtonImage.enabled = false;
+        // A hold cut short by disabling would otherwise keep charging once enabled again.
+        StartClick = false;
     }
     private float startTime;
 

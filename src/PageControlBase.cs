@@ -50,7 +50,7 @@ public class PageControlBase
         PageViewBase.ClosePage();
 
         // The view is deactivated, and CloseAction run, only when this 0.1 second fade completes.
-        Singletone<UIManager>.Instance.EffectImage.DOColor(new Color(0, 0, 0, 255), 0.1f).OnComplete(() =>
+        Singletone<UIManager>.Instance.EffectImage.DOColor(new Color(0, 0, 0, 1), 0.1f).OnComplete(() =>
         {
 
             if (PageViewBase != null)

@@ -115,8 +115,9 @@ public class SaveInfomationPageView : PageViewBase
     void RefreshSaveAndLoadBtn()
     {
         Log.D("存读当前存档文件" + CurrentUISaveID);
-        // Fields are reset to zero first so that an id missing from SaveObjectDic shows empty
-        // values instead of the previous save's.
+        // Fields and the preview image are reset first so that an id missing from SaveObjectDic
+        // shows empty values instead of the previous save's.
+        SavePassStageImage.sprite = null;
         GameTimeValue.LabelText = "0";
         SaveTimeDayValue.LabelText = "00/00/00";
         SaveTimeSecondValue.LabelText = string.Format("{0}:{1}:{2}", 0, 0, 0);
@@ -125,7 +126,7 @@ public class SaveInfomationPageView : PageViewBase
         {
             var currentSave = Singletone<SaveLoad>.Instance.SaveObjectDic[CurrentUISaveID];
             GameTimeValue.LabelText = currentSave.GameTime.ToString();
-            SaveTimeDayValue.LabelText = currentSave.SaveDate.Date.ToString();
+            SaveTimeDayValue.LabelText = currentSave.SaveDate.ToString("yy/MM/dd");
             // Time parts are not padded, so a save at 14:05:09 shows as 14:5:9.
             SaveTimeSecondValue.LabelText = string.Format("{0}:{1}:{2}", currentSave.SaveDate.Hour, currentSave.SaveDate.Minute, currentSave.SaveDate.Second);
             PassStageValue.LabelText = currentSave.PassStageID.ToString();

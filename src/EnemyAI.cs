@@ -256,9 +256,9 @@ public class EnemyAI
 
     /// <summary>
     /// Replans only when the player's tile is missing from the part of the stored route not yet
-    /// walked, so a player who stays ahead on the route is chased along it without a new search. Each start direction clears PathList
-    /// but keeps FastPathList, so GetFastPath keeps the shortest route over all four; on a tie the
-    /// earlier direction (Down, Up, Left, Right) wins.
+    /// walked, so a player who stays ahead on the route is chased along it without a new search.
+    /// Each start direction clears PathList but keeps FastPathList, so GetFastPath keeps the
+    /// shortest route over all four; on a tie the earlier direction (Down, Up, Left, Right) wins.
     /// </summary>
     private void EnemyFollowToHit()
     {

@@ -22,10 +22,11 @@ public static class GameProcess
     public static void StartHere()
     {
         UnityEngine.Engine.Reset();
+        // Every manager derives from Singletone of itself, so its base type holds its instance.
         foreach (Type type in typeof(GameMain).Assembly.GetTypes())
         {
-            if (type.GetConstructor(Type.EmptyTypes) == null || type.IsAbstract || type.IsValueType || type.ContainsGenericParameters) continue;
-            typeof(Singletone<>).MakeGenericType(type).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            if (type.BaseType is { IsGenericType: true } singleton && singleton.GetGenericTypeDefinition() == typeof(Singletone<>))
+                singleton.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
         EventManager.EventDict.Clear();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());

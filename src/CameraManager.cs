@@ -62,9 +62,9 @@ public class CameraManager : Singletone<CameraManager>
     }
     public void MoveCamera()
     {
-        // Input is handled only in the default level state, outside the tutorial, on the battle
+        // Input is handled only while the level is in progress, outside the tutorial, on the battle
         // page, with no message shown and no UI animation running.
-        if (Singletone<LevelManager>.Instance.m_PlayState == default(PlayState)
+        if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Progressing
             && !Singletone<TutorialManager>.Instance.IsTutorial
             && Singletone<UIManager>.Instance.m_WindowBase.CurrentPageData.PageName ==  EventTypeName.BattlePageView_Event
             && !Singletone<UIManager>.Instance.IsMessageing

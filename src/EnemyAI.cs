@@ -311,18 +311,17 @@ public class EnemyAI
                     MovePathForWin[p].X == Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.X &&
                     MovePathForWin[p].Y == Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.Y)
                 {
-                    DG.Tweening.ShortcutExtensions.DOKill(m_EnemyBase.EnemyObj.transform, false);
+                    m_EnemyBase.EnemyObj.transform.DOKill(false);
 
-                    int index02 = 0;
+                    int previousIndex = 0;
                     if (p == 0 || p >= MovePathForWin.Count)
                     {
-                        index02 = 0;
                         m_EnemyBase.EnemyWin(m_EnemyBase.m_CurrentMP.X, m_EnemyBase.m_CurrentMP.Y);
                     }
                     else
                     {
-                        index02 = p - 1;
-                        m_EnemyBase.EnemyWin(MovePathForWin[index02].X, MovePathForWin[index02].Y);
+                        previousIndex = p - 1;
+                        m_EnemyBase.EnemyWin(MovePathForWin[previousIndex].X, MovePathForWin[previousIndex].Y);
                     }
 
                     return;
@@ -343,14 +342,14 @@ public class EnemyAI
                     m_EnemyBase.EnemyDirect = EnemyDirect(LockPlayPath[index].X, LockPlayPath[index].Y);
                     for (int i = Step; i < LockPlayPath.Count; i++)
                     {
-                        int index02 = i;
+                        int tileIndex = i;
                         if (i >= LockPlayPath.Count)
                         {
-                            index02 = LockPlayPath.Count - 1;
+                            tileIndex = LockPlayPath.Count - 1;
                         }
 
-                        LockPlayPath[index02].SwitchColor(Color.blue);
-                        if (LockPlayPath[index02].ID == Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.ID)
+                        LockPlayPath[tileIndex].SwitchColor(Color.blue);
+                        if (LockPlayPath[tileIndex].ID == Singletone<LevelManager>.Instance.PlayerBase.m_CurrentMP.ID)
                         {
                             break;
                         }
@@ -436,10 +435,10 @@ public class EnemyAI
 
         // Current_X and Current_Y jump to the move's final tile before the tween runs, so range
         // updates in the waypoint callback are centred on the destination.
-        SceneBase fistscb = LockPlayPath[Step - 1];
+        SceneBase endTile = LockPlayPath[Step - 1];
 
-        m_EnemyBase.Current_X = fistscb.X;
-        m_EnemyBase.Current_Y = fistscb.Y;
+        m_EnemyBase.Current_X = endTile.X;
+        m_EnemyBase.Current_Y = endTile.Y;
         m_EnemyBase.MoveN(movePath, WaypointChangeCallBack);
     }
 
@@ -460,15 +459,15 @@ public class EnemyAI
 
         SB.Clear();
 
-        int BieFor = m_EnemyBase.Current_X - Range;
-        int SaoFor = m_EnemyBase.Current_X + Range;
-        int BieShun = m_EnemyBase.Current_Y + Range;
-        int SaoShun = m_EnemyBase.Current_Y - Range;
+        int minX = m_EnemyBase.Current_X - Range;
+        int maxX = m_EnemyBase.Current_X + Range;
+        int maxY = m_EnemyBase.Current_Y + Range;
+        int minY = m_EnemyBase.Current_Y - Range;
 
 
         foreach (var item in Singletone<LevelManager>.Instance.SBDic)
         {
-            if (item.Value.X <= SaoFor && item.Value.X >= BieFor && item.Value.Y >= SaoShun && item.Value.Y <= BieShun)
+            if (item.Value.X <= maxX && item.Value.X >= minX && item.Value.Y >= minY && item.Value.Y <= maxY)
             {
                 SceneBase s = item.Value;
                 if (!(s is Wall) && !(s is Pitfall))
@@ -494,7 +493,7 @@ public class EnemyAI
             GetFastPath();
             return;
         }
-        bool IsLeftOrRight = false;
+        bool routeFound = false;
 
         SceneDirectType FirstDirectType = SceneDirectType.Down;
         SceneDirectType SecondDirectType = SceneDirectType.Down;
@@ -562,20 +561,20 @@ public class EnemyAI
                 // search started after a route exists follows only a single greedy chain.
                 if (FastPathList.Count <= 0)
                 {
-                    int index = PathList.Pop();
-                    if (!DeathPathList.Contains(index))
+                    int tileID = PathList.Pop();
+                    if (!DeathPathList.Contains(tileID))
                     {
-                        DeathPathList.Add(index);
+                        DeathPathList.Add(tileID);
                     }
                 }
                 else
                 {
-                    IsLeftOrRight = true;
+                    routeFound = true;
                     break;
                 }
             }
         }
-        if (!IsLeftOrRight)
+        if (!routeFound)
         {
             for (int i = 0; i < CurrentAP.AdjoinScBList.Count; i++)
             {
@@ -590,21 +589,21 @@ public class EnemyAI
                     DFSSearchPlayNEW(CurrentAP.AdjoinScBList[i].directScene, CurrentAP, FinishAP);
                     if (FastPathList.Count <= 0)
                     {
-                        int index = PathList.Pop();
-                        if (!DeathPathList.Contains(index))
+                        int tileID = PathList.Pop();
+                        if (!DeathPathList.Contains(tileID))
                         {
-                            DeathPathList.Add(index);
+                            DeathPathList.Add(tileID);
                         }
                     }
                     else
                     {
-                        IsLeftOrRight = true;
+                        routeFound = true;
                         break;
                     }
                 }
             }
         }
-        if (!IsLeftOrRight)
+        if (!routeFound)
         {
             for (int i = 0; i < CurrentAP.AdjoinScBList.Count; i++)
             {
@@ -622,15 +621,15 @@ public class EnemyAI
                                 DFSSearchPlayNEW(CurrentAP.AdjoinScBList[i].directScene, CurrentAP, FinishAP);
                                 if (FastPathList.Count <= 0)
                                 {
-                                    int index = PathList.Pop();
-                                    if (!DeathPathList.Contains(index))
+                                    int tileID = PathList.Pop();
+                                    if (!DeathPathList.Contains(tileID))
                                     {
-                                        DeathPathList.Add(index);
+                                        DeathPathList.Add(tileID);
                                     }
                                 }
                                 else
                                 {
-                                    IsLeftOrRight = true;
+                                    routeFound = true;
                                     break;
                                 }
                             }

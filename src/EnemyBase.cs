@@ -126,7 +126,7 @@ public class EnemyBase : BoxBase
             case EnemyState.EnemyWin:
                 Log.W("EnemyState is  Win");
                 Singletone<LevelManager>.Instance.PlayEnd();
-                Singletone<UIManager>.Instance.AddPage<PlayEndPageView, NoAnimationPageControl>(new object[] {false});
+                Singletone<UIManager>.Instance.AddPage<PlayEndPageView, NoAnimationPageControl>(false);
                 break;
         }
     }
@@ -328,7 +328,7 @@ public class EnemyBase : BoxBase
         Singletone<AudioManager>.Instance.PlaySound(AudioType.Attack);
         Singletone<LevelManager>.Instance.PlayerBase.PlayerDeathAnimation();
         // Through SetState this ends the level and opens the end page with false, but only while
-        // play is still Playing.
+        // play is still Progressing.
         SetState(EnemyState.EnemyWin);
     }
 

@@ -361,31 +361,31 @@ public class LevelManager : Singletone<LevelManager>
         {
             if (levelconfig[i].Finish == 1)
             {
-                var mp = new FinishPoint();
-                mp.Init(levelconfig[i]);
-                boxBaseList.Add(mp);
+                var finishPoint = new FinishPoint();
+                finishPoint.Init(levelconfig[i]);
+                boxBaseList.Add(finishPoint);
             }
             else if (levelconfig[i].Boss > 0)
             {
-                var mp = new EnemyBase(levelconfig[i].Boss);
+                var enemy = new EnemyBase(levelconfig[i].Boss);
                 // Only the last boss row of the level remains in m_enemyBase; with no boss row it
                 // stays null, as LevelEnd left it.
-                m_enemyBase = mp;
-                mp.Init(levelconfig[i]);
-                boxBaseList.Add(mp);
+                m_enemyBase = enemy;
+                enemy.Init(levelconfig[i]);
+                boxBaseList.Add(enemy);
             }
             else if (levelconfig[i].Box == 1)
             {
-                var mp = new MoveBox();
-                mp.Init(levelconfig[i]);
-                boxBaseList.Add(mp);
+                var box = new MoveBox();
+                box.Init(levelconfig[i]);
+                boxBaseList.Add(box);
             }
 
             if (levelconfig[i].IsGold > 0)
             {
-                var mp = new Gold();
-                mp.Init(levelconfig[i]);
-                boxBaseList.Add(mp);
+                var gold = new Gold();
+                gold.Init(levelconfig[i]);
+                boxBaseList.Add(gold);
             }
         }
 
@@ -405,9 +405,7 @@ public class LevelManager : Singletone<LevelManager>
         isGetGold = false;
         for (var i = 0; i < Singletone<SaveLoad>.Instance.CurrentSaveObject.GoldList.Count; i++)
         {
-            var isHave = 0;
-            isHave = Singletone<SaveLoad>.Instance.CurrentSaveObject.GoldList[i];
-            GoldCount.Add(isHave);
+            GoldCount.Add(Singletone<SaveLoad>.Instance.CurrentSaveObject.GoldList[i]);
         }
     }
 
@@ -418,32 +416,32 @@ public class LevelManager : Singletone<LevelManager>
     /// </summary>
     public void ChangeMap<T>(SceneBase sceneBase) where T : SceneBase, new()
     {
-        var Temt = new T();
-        Temt.ChangeMapValue(sceneBase.MapPiece_Data);
+        var newTile = new T();
+        newTile.ChangeMapValue(sceneBase.MapPiece_Data);
         // The case is chosen from the LandPiece value after ChangeMapValue has copied the data in.
-        // A Pitfull tile is rewritten to LandPiece 1, marked IsFull and plays the FullMap sound;
-        // an Unlan tile is rewritten to 2.
-        switch ((MapType)Temt.MapPiece_Data.LandPiece)
+        // A Pitfull tile is rewritten to LandPiece Lan, marked IsFull and plays the FullMap sound;
+        // an Unlan tile is rewritten to Pitfull.
+        switch ((MapType)newTile.MapPiece_Data.LandPiece)
         {
             case MapType.Pitfull:
-                Temt.MapPiece_Data.LandPiece = 1;
-                Temt.IsFull = true;
+                newTile.MapPiece_Data.LandPiece = (int)MapType.Lan;
+                newTile.IsFull = true;
                 Singletone<AudioManager>.Instance.PlaySound(AudioType.FullMap);
                 break;
             case MapType.Unlan:
-                Temt.MapPiece_Data.LandPiece = 2;
+                newTile.MapPiece_Data.LandPiece = (int)MapType.Pitfull;
                 break;
         }
 
-        Temt.InitObj(LevelRoot);
+        newTile.InitObj(LevelRoot);
         // The colour is read from the old object before the old entry is released below.
-        Temt.MPobj.GetComponent<SpriteRenderer>().color = sceneBase.MPobj.GetComponent<SpriteRenderer>().color;
+        newTile.MPobj.GetComponent<SpriteRenderer>().color = sceneBase.MPobj.GetComponent<SpriteRenderer>().color;
         // The old tile is released and removed before the new one is added under the same ID,
         // because Dictionary.Add would throw on the existing key.
-        Singletone<LevelManager>.Instance.SBDic[Temt.MapPiece_Data.ID].Rlease();
-        Singletone<LevelManager>.Instance.SBDic.Remove(Temt.MapPiece_Data.ID);
+        Singletone<LevelManager>.Instance.SBDic[newTile.MapPiece_Data.ID].Rlease();
+        Singletone<LevelManager>.Instance.SBDic.Remove(newTile.MapPiece_Data.ID);
         sceneBase = null;
-        Singletone<LevelManager>.Instance.SBDic.Add(Temt.MapPiece_Data.ID, Temt);
+        Singletone<LevelManager>.Instance.SBDic.Add(newTile.MapPiece_Data.ID, newTile);
         InitSearchMap();
     }
 

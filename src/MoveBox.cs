@@ -171,7 +171,7 @@ public class MoveBox : BoxBase
         {
             
             IsMove =true;
-            bool ieResult = false;
+            bool moved = false;
             // Called while idle, when the target equals the current tile, so the lists start from
             // where the box stands.
             MapCheck();
@@ -179,18 +179,18 @@ public class MoveBox : BoxBase
             CompleteAction = null;
             switch (moveDirect)
             {
-                case MoveDirect.Up:ieResult = ExcuteBoxMove(Up_Can_Move_SceneList);break;
-                case MoveDirect.Down: ieResult = ExcuteBoxMove(Down_Can_Move_SceneList); break;
-                case MoveDirect.Left: ieResult = ExcuteBoxMove(Left_Can_Move_SceneList); break;
+                case MoveDirect.Up:moved = ExcuteBoxMove(Up_Can_Move_SceneList);break;
+                case MoveDirect.Down: moved = ExcuteBoxMove(Down_Can_Move_SceneList); break;
+                case MoveDirect.Left: moved = ExcuteBoxMove(Left_Can_Move_SceneList); break;
                 // Any other direction leaves the result false and takes the blocked path.
-                case MoveDirect.Right: ieResult = ExcuteBoxMove(Right_Can_Move_SceneList); break;
+                case MoveDirect.Right: moved = ExcuteBoxMove(Right_Can_Move_SceneList); break;
             }
             // Added last, so IsMove clears only after any pitfall cleanup.
             CompleteAction += () =>
             {
                 IsMove = false;
             };
-            if (ieResult)
+            if (moved)
             {
                 Singletone<AudioManager>.Instance.PlaySound(AudioType.BoxMove);
                 // The current tile changes before the animation starts, so game logic sees the new

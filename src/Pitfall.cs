@@ -11,10 +11,7 @@ public class Pitfall : SceneBase
 	{
 		base.PlayerImpact();
 		Singletone<LevelManager>.Instance.PlayEnd();
-		Singletone<UIManager>.Instance.AddPage<PlayEndPageView, NoAnimationPageControl>(new object[]
-		{
-			false
-		});
+		Singletone<UIManager>.Instance.AddPage<PlayEndPageView, NoAnimationPageControl>(false);
 		Singletone<AudioManager>.Instance.PlaySound(AudioType.DropHole);
 		Log.D("玩家死亡弹出死亡UI");
 		// Setting the Death state makes RoleAnimation ignore later Play calls, so this frame stays

@@ -60,16 +60,16 @@ public class PlayerBase
 		X = (will_X = leveConfig_Data.PositionX);
 		Y = (will_Y = leveConfig_Data.PositionY);
 		Singletone<LevelManager>.Instance.MoveFix(Player.transform, leveConfig_Data.PositionX, leveConfig_Data.PositionY, -6);
-		Sprite value = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_1");
+		Sprite sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_1");
 		// These four sprites are stored here, but InitAnimation at the end of Init replaces the
 		// renderer's sprite with ForwardIdle.
-		PlayerDirectDic.Add(PlayerAniState.None, value);
-		value = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_3");
-		PlayerDirectDic.Add(PlayerAniState.Idle, value);
-		value = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_4");
-		PlayerDirectDic.Add(PlayerAniState.Move, value);
-		Sprite value2 = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_2");
-		PlayerDirectDic.Add(PlayerAniState.Push, value2);
+		PlayerDirectDic.Add(PlayerAniState.None, sprite);
+		sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_3");
+		PlayerDirectDic.Add(PlayerAniState.Idle, sprite);
+		sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_4");
+		PlayerDirectDic.Add(PlayerAniState.Move, sprite);
+		sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_2");
+		PlayerDirectDic.Add(PlayerAniState.Push, sprite);
 		PlayerAniSprite = Player.transform.Find("PlayerAnimation").GetComponent<SpriteRenderer>();
 		PlayerAniSprite.sprite = PlayerDirectDic[PlayerAniState.None];
 		Singletone<LevelManager>.Instance.IsAIAndPlayMove = true;
@@ -93,10 +93,8 @@ public class PlayerBase
 	private void PlayDrag()
 	{
 		Singletone<LevelManager>.Instance.isDrag = true;
-		int Bx = 0;
-		int By = 0;
-		Bx = will_X;
-		By = will_Y;
+		int Bx = will_X;
+		int By = will_Y;
 		if (m_player_MoveDirect == MoveDirect.Down)
 		{
 			By += 2;

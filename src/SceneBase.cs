@@ -57,14 +57,13 @@ public class SceneBase
 		X = MapPiece_Data.PositionX;
 		Y = MapPiece_Data.PositionY;
 		ID = MapPiece_Data.ID;
-		ref GameObject mPobj = ref MPobj;
 		// Appends the coordinates and ID to the instance name. For example, X 2, Y 3 and ID 7 add
 		// "(2,3)ID:7".
-		mPobj.name = mPobj.name + "(" + X + "," + Y + ")ID:" + MapPiece_Data.ID;
-		Transform transform = MPobj.transform.Find("RangeCell");
-		if (transform != null)
+		MPobj.name += "(" + X + "," + Y + ")ID:" + MapPiece_Data.ID;
+		Transform rangeCell = MPobj.transform.Find("RangeCell");
+		if (rangeCell != null)
 		{
-			Map_SpriteRenderer = transform.GetComponent<SpriteRenderer>();
+			Map_SpriteRenderer = rangeCell.GetComponent<SpriteRenderer>();
 			// An alpha of 0 hides the RangeCell overlay until SwitchColor is called with a visible
 			// colour.
 			SwitchColor(new Color(255f, 255f, 255f, 0f));

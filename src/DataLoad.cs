@@ -76,28 +76,27 @@ public class DataLoad : Singletone<DataLoad>
             }
             // Columns are split on spaces and tabs with empty tokens removed, so a cell value that
             // contains a space splits into two cells.
-            string[] climbs = texts[0].Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] headers = texts[0].Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
             for (int i = 1; i < texts.Length; i++)
             {
-                string con = texts[i];
                 Dictionary<string, string> dic = new Dictionary<string, string>();
-                string[] dt = con.Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] cells = texts[i].Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
 
                 // Each token j is matched to header j. A row with more tokens than headers throws
                 // IndexOutOfRangeException. A row with fewer tokens leaves its last columns out of
                 // the dictionary, and InitData's lookups of them throw KeyNotFoundException.
-                for (int j = 0; j < dt.Length; j++)
+                for (int j = 0; j < cells.Length; j++)
                 {
                     //解决最后一个空数据被云掉的问题
-                    if (!string.IsNullOrEmpty(dt[j].Trim()))
+                    if (!string.IsNullOrEmpty(cells[j].Trim()))
                     {
                         // A repeated header name makes Add throw on the first row.
-                        dic.Add(climbs[j], dt[j]);
+                        dic.Add(headers[j], cells[j]);
                     }
                     else
                     {
                        
-                        dic.Add(climbs[j], " ");
+                        dic.Add(headers[j], " ");
                     }
                 }
                 dataBase_Txt.tbl_data.Add(dic);

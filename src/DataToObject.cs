@@ -22,7 +22,7 @@ public class DataToObject<T> where T : DataBase, new()
             List<T> ojc_list = new List<T>();
             for (int i = 0; i < Singletone<DataLoad>.Instance.DataBase_TxtDic[classname].tbl_data.Count; i++)
             {
-                T t = Activator.CreateInstance<T>();
+                T t = new T();
                 t.InitData(Singletone<DataLoad>.Instance.DataBase_TxtDic[classname].tbl_data[i]);
                 ojc_list.Add(t);
             }

@@ -32,15 +32,14 @@ public class RoleAnimation
 	public void InitAnimation(int AnimationID, SpriteRenderer RoleImage)
 	{
 		RoleImageComponent = RoleImage;
-		RoleAnimation_Data dataForID = DataToObject<RoleAnimation_Data>.GetDataForID(AnimationID);
-		PropertyInfo[] propertyInfo = dataForID.GetType().GetProperties();
-		for (int i = 0; i < propertyInfo.Length; i++)
+		RoleAnimation_Data animationData = DataToObject<RoleAnimation_Data>.GetDataForID(AnimationID);
+		PropertyInfo[] properties = animationData.GetType().GetProperties();
+		for (int i = 0; i < properties.Length; i++)
 		{
-			Sprite value = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, propertyInfo[i].GetValue(dataForID, null).ToString());
+			Sprite sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, properties[i].GetValue(animationData, null).ToString());
 			if (i > 0)
 			{
-				RoleAnimationStateType key = (RoleAnimationStateType)(i - 1);
-				RoleAnimationDic.Add(key, value);
+				RoleAnimationDic.Add((RoleAnimationStateType)(i - 1), sprite);
 			}
 		}
 		// Starts on ForwardIdle. The lookup throws unless that state was mapped above.
@@ -53,15 +52,14 @@ public class RoleAnimation
 	public void InitAnimation(int AnimationID, MeshRenderer RoleImage)
 	{
 		RoleMeshRendererComponent = RoleImage;
-		RoleAnimation_Data dataForID = DataToObject<RoleAnimation_Data>.GetDataForID(AnimationID);
-		PropertyInfo[] propertyInfo = dataForID.GetType().GetProperties();
-		for (int i = 0; i < propertyInfo.Length; i++)
+		RoleAnimation_Data animationData = DataToObject<RoleAnimation_Data>.GetDataForID(AnimationID);
+		PropertyInfo[] properties = animationData.GetType().GetProperties();
+		for (int i = 0; i < properties.Length; i++)
 		{
-			Sprite value = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, propertyInfo[i].GetValue(dataForID, null).ToString());
+			Sprite sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, properties[i].GetValue(animationData, null).ToString());
 			if (i > 0)
 			{
-				RoleAnimationStateType key = (RoleAnimationStateType)(i - 1);
-				RoleAnimationDic.Add(key, value);
+				RoleAnimationDic.Add((RoleAnimationStateType)(i - 1), sprite);
 			}
 		}
 		RoleMeshRendererComponent.material.mainTexture = RoleAnimationDic[RoleAnimationStateType.ForwardIdle].texture;

@@ -57,14 +57,14 @@ public class SaveLoad : Singletone<SaveLoad>
     /// <param name="fileNamePath">读取文本文件路径</param>
     private void LoadTxtFile(string fileNamePath)
     {
-        FileInfo t = new FileInfo(fileNamePath);
+        FileInfo fileInfo = new FileInfo(fileNamePath);
         //打开文件
-        FileStream fs = t.OpenRead();
-        byte[] data = new byte[t.Length];
+        FileStream fs = fileInfo.OpenRead();
+        byte[] data = new byte[fileInfo.Length];
         //设置位置为文件首位
         fs.Seek(0, SeekOrigin.Begin);
         //读取实际长度的内容
-        fs.Read(data, 0, (int)t.Length);
+        fs.Read(data, 0, (int)fileInfo.Length);
         //关闭写入器
         fs.Close();
         // The whole file is one JSON object mapped straight to SaveObject; malformed JSON throws
@@ -174,8 +174,7 @@ public class SaveLoad : Singletone<SaveLoad>
     {
         // The path is relative to the persistent data path, so callers pass a value such as
         // SaveData/Save0.sav.
-        FileInfo info = new FileInfo(Application.persistentDataPath + "/" + file);
-        return info.Exists;
+        return new FileInfo(Application.persistentDataPath + "/" + file).Exists;
     }
     /// <summary>
     /// 存档load
@@ -187,8 +186,7 @@ public class SaveLoad : Singletone<SaveLoad>
         {
             // Round-trips through JSON to build a separate copy, so play after loading changes
             // CurrentSaveObject but not the cached entry for that slot.
-            SaveObject save = JsonMapper.ToObject<SaveObject>(JsonMapper.ToJson(SaveObjectDic[SaveID]));
-            m_SaveObject = save;
+            m_SaveObject = JsonMapper.ToObject<SaveObject>(JsonMapper.ToJson(SaveObjectDic[SaveID]));
             // A level still in play is ended before the page closes and the loading screen
             // reinitialises from the chosen save.
             if (Singletone<LevelManager>.Instance.m_PlayState == PlayState.Progressing)
@@ -196,7 +194,7 @@ public class SaveLoad : Singletone<SaveLoad>
                 Singletone<LevelManager>.Instance.PlayEnd();
                 Singletone<LevelManager>.Instance.LevelEnd();
             }
-            Singletone<UIManager>.Instance.ClosePage(new System.Action(() =>
+            Singletone<UIManager>.Instance.ClosePage(() =>
             {
                 Singletone<LoadingManager>.Instance.OpenLoading(delegate
                 {
@@ -205,7 +203,7 @@ public class SaveLoad : Singletone<SaveLoad>
                 {
                     Singletone<UIManager>.Instance.GoPage<StageSelectPageView, PageControlBase>(UILayer.GameLevel);
                 });
-            }));
+            });
         }
     }
 }

@@ -93,14 +93,14 @@ public class SaveWrite : Singletone<SaveWrite>
         {
             // Updates the entry for each CG show's talk event or adds a new one; entries for talk
             // events no longer in cGShows are kept.
-            var pp = saveObject.cGInforList.Find(p => p.talkevent == Singletone<CGShowManager>.Instance.cGShows[i].talkEventID);
-            if (pp == null)
+            var cgInfor = saveObject.cGInforList.Find(p => p.talkevent == Singletone<CGShowManager>.Instance.cGShows[i].talkEventID);
+            if (cgInfor == null)
             {
-                pp = new CGInfor();
-                pp.talkevent = Singletone<CGShowManager>.Instance.cGShows[i].talkEventID;
-                saveObject.cGInforList.Add(pp);
+                cgInfor = new CGInfor();
+                cgInfor.talkevent = Singletone<CGShowManager>.Instance.cGShows[i].talkEventID;
+                saveObject.cGInforList.Add(cgInfor);
             }
-            pp.CGStep = (int)Singletone<CGShowManager>.Instance.cGShows[i].m_cGState;
+            cgInfor.CGStep = (int)Singletone<CGShowManager>.Instance.cGShows[i].m_cGState;
         }
 
         saveObject.PassCount = Singletone<LevelManager>.Instance.PassCount;
@@ -113,20 +113,18 @@ public class SaveWrite : Singletone<SaveWrite>
         // none are removed.
         for (int i = 0; i < Singletone<LevelManager>.Instance.GoldCount.Count; i++)
         {
-            int levelgold = 0;
-            levelgold= Singletone<LevelManager>.Instance.GoldCount[i];
+            int goldID = Singletone<LevelManager>.Instance.GoldCount[i];
 
-            if (saveObject.GoldList.Contains(levelgold)==false)
+            if (saveObject.GoldList.Contains(goldID)==false)
             {
-                saveObject.GoldList.Add(levelgold);
+                saveObject.GoldList.Add(goldID);
             }
            
         }
 
         saveObject.SaveDate = DateTime.Now;
-        StreamWriter sw = null;
         // CreateText replaces any existing file for this slot and writes UTF-8 text.
-        sw = myFile.CreateText();
+        StreamWriter sw = myFile.CreateText();
 
         // 创建文本文件
         string json = JsonMapper.ToJson(saveObject);

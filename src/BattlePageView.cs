@@ -91,7 +91,7 @@ public class BattlePageView : PageViewBase
         base.OnRefreshUI(option);
         // The name is written only while PlayerStep is at most 999; above that the label keeps its
         // previous text.
-        if (Singletone<LevelManager>.Instance.PlayerStep <= 999f)
+        if (Singletone<LevelManager>.Instance.PlayerStep <= 999)
         {
             LevelName.LabelText = Singletone<LevelManager>.Instance.LevelName;
         }
@@ -149,15 +149,15 @@ public class BattlePageView : PageViewBase
         // Escape is mapped to BackBattle and Tab to Setting, and the bottom key notice is turned
         // off.
         base.SetKeyUI();
-        KeyUIEvent keyUIEvent = new KeyUIEvent();
-        keyUIEvent.key_UI_KeyType = Key_UI_KeyType.Escap;
-        keyUIEvent.key_UI_UIType = Key_UI_UIType.BackBattle;
-        keyUIEventList.Add(keyUIEvent);
+        KeyUIEvent escapeKeyEvent = new KeyUIEvent();
+        escapeKeyEvent.key_UI_KeyType = Key_UI_KeyType.Escap;
+        escapeKeyEvent.key_UI_UIType = Key_UI_UIType.BackBattle;
+        keyUIEventList.Add(escapeKeyEvent);
 
-        KeyUIEvent keyUIEvent_1 = new KeyUIEvent();
-        keyUIEvent_1.key_UI_KeyType = Key_UI_KeyType.Tab;
-        keyUIEvent_1.key_UI_UIType = Key_UI_UIType.Setting;
-        keyUIEventList.Add(keyUIEvent_1);
+        KeyUIEvent tabKeyEvent = new KeyUIEvent();
+        tabKeyEvent.key_UI_KeyType = Key_UI_KeyType.Tab;
+        tabKeyEvent.key_UI_UIType = Key_UI_UIType.Setting;
+        keyUIEventList.Add(tabKeyEvent);
 
         this.IsHaveBottomKeyNotice = false;
     }

@@ -65,10 +65,10 @@ public class CGShowManager : Singletone<CGShowManager>
     {
         Singletone<AudioManager>.Instance.PlaySound(AudioType.PageSwitch);
         // TalkEventID must belong to a loaded show; Find returns null otherwise.
-        CGShow ItemSP = cGShows.Find(p => p.talkEventID == TalkEventID);
-        ItemSP.RefreshObject(CGSP, STImage, Bg_Image);
-        ItemSP.RefreshData();
-        m_CurrentCGShow = ItemSP;
+        CGShow cgShow = cGShows.Find(p => p.talkEventID == TalkEventID);
+        cgShow.RefreshObject(CGSP, STImage, Bg_Image);
+        cgShow.RefreshData();
+        m_CurrentCGShow = cgShow;
         // Each cutscene's music is chosen by combining AudioType.BGM with its CGName.
         Singletone<AudioManager>.Instance.PlayBGM(AudioType.BGM + m_CurrentCGShow.cGAnimation_Data.CGName);
     }

@@ -111,9 +111,9 @@ public class CGShowPageView : PageViewBase
                 {
                     Singletone<LevelManager>.Instance.StartGameForUI(Singletone<StageManager>.Instance.CG_Stage.BackStage.StageID);
                 }
-                else if((int)Singletone<StageManager>.Instance.CG_Stage.BackStage.StageStateType>=2)
+                else if (Singletone<StageManager>.Instance.CG_Stage.BackStage.StageStateType >= StageStateType.Pass)
                 {
-                    // When the special stage's StageStateType value is 2 or more, the stage after
+                    // When the special stage's StageStateType is Pass or later, the stage after
                     // it is checked as well. Example: if that later stage is UnlockUI, the game
                     // starts there; otherwise CG_Stage moves on via GetBackStage.
                     if (Singletone<StageManager>.Instance.CG_Stage.BackStage.BackStage.StageStateType == StageStateType.UnlockUI) 
@@ -362,15 +362,15 @@ public class CGShowPageView : PageViewBase
     {
         // Escape is mapped to Back and Tab to Setting.
         base.SetKeyUI();
-        KeyUIEvent keyUIEvent = new KeyUIEvent();
-        keyUIEvent.key_UI_KeyType = Key_UI_KeyType.Escap;
-        keyUIEvent.key_UI_UIType = Key_UI_UIType.Back;
-        keyUIEventList.Add(keyUIEvent);
+        KeyUIEvent escapeKeyEvent = new KeyUIEvent();
+        escapeKeyEvent.key_UI_KeyType = Key_UI_KeyType.Escap;
+        escapeKeyEvent.key_UI_UIType = Key_UI_UIType.Back;
+        keyUIEventList.Add(escapeKeyEvent);
 
-        KeyUIEvent keyUIEvent_1 = new KeyUIEvent();
-        keyUIEvent_1.key_UI_KeyType = Key_UI_KeyType.Tab;
-        keyUIEvent_1.key_UI_UIType = Key_UI_UIType.Setting;
-        keyUIEventList.Add(keyUIEvent_1);
+        KeyUIEvent tabKeyEvent = new KeyUIEvent();
+        tabKeyEvent.key_UI_KeyType = Key_UI_KeyType.Tab;
+        tabKeyEvent.key_UI_UIType = Key_UI_UIType.Setting;
+        keyUIEventList.Add(tabKeyEvent);
 
         this.IsHaveBottomKeyNotice = false;
     }
@@ -385,8 +385,8 @@ public class CGShowPageView : PageViewBase
         {
             if (BG.localScale.magnitude <= 10)
             {
-                float Par=Time.deltaTime * 10;
-                BG.localScale += new Vector3(Par, Par, Par);
+                float step=Time.deltaTime * 10;
+                BG.localScale += new Vector3(step, step, step);
             }
             
         }
@@ -397,8 +397,8 @@ public class CGShowPageView : PageViewBase
             // exactly 1 in the same frame.
             if (BG.localScale.x > 1)
             {
-                float Par = Time.deltaTime * 10;
-                BG.localScale -= new Vector3(Par, Par, Par);
+                float step = Time.deltaTime * 10;
+                BG.localScale -= new Vector3(step, step, step);
             }
             if (BG.localScale.x <= 1)
             {

@@ -26,7 +26,7 @@ public class KeyUIManager : Singletone<KeyUIManager>
         // Both variables are declared outside the loop, so an entry whose type matches no case
         // keeps the event name or handler of the entry before it.
         EventManager.GameEvent action = null;
-        string KeyType = "";
+        string eventName = "";
         CurrentActiveEventPageName = "";
         for (int i = 0; i < keyUIEventList.Count; i++)
         {
@@ -37,10 +37,10 @@ public class KeyUIManager : Singletone<KeyUIManager>
                 switch (keyUIEventList[i].key_UI_KeyType)
                 {
                     case Key_UI_KeyType.Escap:
-                        KeyType = EventTypeName.Escape_Event;
+                        eventName = EventTypeName.Escape_Event;
                         break;
                     case Key_UI_KeyType.Tab:
-                        KeyType = EventTypeName.Tab_Event;
+                        eventName = EventTypeName.Tab_Event;
                         break;
                     default:
                         break;
@@ -72,9 +72,9 @@ public class KeyUIManager : Singletone<KeyUIManager>
                         break;
                 }
 
-                if (KeyType != "")
+                if (eventName != "")
                 {
-                    EventManager.UnRgisterEvent(KeyType, action);
+                    EventManager.UnRgisterEvent(eventName, action);
                 }
 
             }
@@ -90,7 +90,7 @@ public class KeyUIManager : Singletone<KeyUIManager>
         // respond again.
         UIManager.Instance.IsUIInAction = false;
         EventManager.GameEvent action = null;
-        string KeyType = "";
+        string eventName = "";
         for (int i = 0; i < keyUIEventList.Count; i++)
         {
             // The entry objects in the caller's list are tagged here, and UnRegisterEvent filters
@@ -99,10 +99,10 @@ public class KeyUIManager : Singletone<KeyUIManager>
             switch (keyUIEventList[i].key_UI_KeyType)
             {
                 case Key_UI_KeyType.Escap:
-                    KeyType = EventTypeName.Escape_Event;
+                    eventName = EventTypeName.Escape_Event;
                     break;
                 case Key_UI_KeyType.Tab:
-                    KeyType = EventTypeName.Tab_Event;
+                    eventName = EventTypeName.Tab_Event;
                     break;
                 default:
                     break;
@@ -132,9 +132,9 @@ public class KeyUIManager : Singletone<KeyUIManager>
                     break;
             }
 
-            if (KeyType != "")
+            if (eventName != "")
             {
-                EventManager.RegisterEvent(KeyType, action);
+                EventManager.RegisterEvent(eventName, action);
             }
 
 

@@ -420,9 +420,9 @@ public class SettingPageView : PageViewBase
     {
         Singletone<OptionManager>.Instance.Resolution();
 
-        GameResolution ResolutionName = Singletone<OptionManager>.Instance.CurrentOption.ResolutionList[Singletone<OptionManager>.Instance.CurrentOption.ResulutionCount];
-        ResolutionDropdown.captionText.text = ResolutionName.Name;
-        ResolutionLabel.LabelText = ResolutionName.Name;
+        GameResolution resolution = Singletone<OptionManager>.Instance.CurrentOption.ResolutionList[Singletone<OptionManager>.Instance.CurrentOption.ResulutionCount];
+        ResolutionDropdown.captionText.text = resolution.Name;
+        ResolutionLabel.LabelText = resolution.Name;
         if (Singletone<OptionManager>.Instance.CurrentOption.IsWindow == 0)
         {
             WindowLabel.Key = 14003;

@@ -57,8 +57,8 @@ public class StageSelectPageView : PageViewBase
         {
             if(Singletone<StageManager>.Instance.Stage_DataDic[i].StageAttribute == StageAttribute.Normal)
             {
-                GameObject m_GameObject = Singletone<UIManager>.Instance.LoadDynamicWidget(this, "StageUI", StageTrans);
-                StageWidget m_StageWidget = m_GameObject.GetComponent<StageWidget>();
+                GameObject widgetObject = Singletone<UIManager>.Instance.LoadDynamicWidget(this, "StageUI", StageTrans);
+                StageWidget stageWidget = widgetObject.GetComponent<StageWidget>();
 
                 if(Singletone<StageManager>.Instance.Stage_DataDic[i].StageStateType != StageStateType.LaterOpen)
                 {
@@ -67,7 +67,7 @@ public class StageSelectPageView : PageViewBase
                     BreakStageID = BreakStageID + 1;
                 }
 
-                m_StageWidget.RefreshState(Singletone<StageManager>.Instance.Stage_DataDic[i]);
+                stageWidget.RefreshState(Singletone<StageManager>.Instance.Stage_DataDic[i]);
                 // Every Normal stage adds one cell plus spacing. With a 300 cell, 20 spacing and
                 // five stages the total is 1600, and the width set below is 1623.
                 _Length = _Length + m_GridLayout.cellSize.x + m_GridLayout.spacing.x;

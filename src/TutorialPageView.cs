@@ -22,15 +22,15 @@ public class TutorialPageView : PageViewBase
         for (int i = 0; i < Singletone<TutorialManager>.Instance.TutorialList.Count; i++)
         {
             int ID = Singletone<TutorialManager>.Instance.TutorialList[i].Tutorial_Step_ID;
-            CanvasGroup m_CanvasGroup = transform.Find("BG/BG/Tutorial" + ID).GetComponent<CanvasGroup>();
+            CanvasGroup canvasGroup = transform.Find("BG/BG/Tutorial" + ID).GetComponent<CanvasGroup>();
             // Every panel starts hidden; a refresh raises the current step's.
-            m_CanvasGroup.alpha = 0f;
+            canvasGroup.alpha = 0f;
 
             // A duplicate step ID keeps the first panel. Find still runs for every entry, so each
             // listed ID needs a matching child.
             if (!TutorialCanvasGroupList.ContainsKey(ID))
             {
-                TutorialCanvasGroupList.Add(ID, m_CanvasGroup);
+                TutorialCanvasGroupList.Add(ID, canvasGroup);
             }
         }
 

@@ -65,42 +65,42 @@ public class UIManager : Singletone<UIManager>
     /// Children are found by path. A missing EffectImage, loading or start child makes its
     /// GetComponent call throw NullReferenceException.
     /// </summary>
-    public void Init(Transform UIRootgameObject)
+    public void Init(Transform uiRoot)
     {
         SceneWindow sceneWindow = new SceneWindow();
-        sceneWindow.WindowInit(UIRootgameObject.transform.Find("SceneLevel"));
+        sceneWindow.WindowInit(uiRoot.Find("SceneLevel"));
         LayerDic.Add(UILayer.SceneLevel, sceneWindow);
 
         GameWindow gameWindow = new GameWindow();
-        gameWindow.WindowInit(UIRootgameObject.transform.Find("GameLevel"));
+        gameWindow.WindowInit(uiRoot.Find("GameLevel"));
         LayerDic.Add(UILayer.GameLevel, gameWindow);
 
         HudWindow hudWindow = new HudWindow();
-        hudWindow.WindowInit(UIRootgameObject.transform.Find("HudLevel"));
+        hudWindow.WindowInit(uiRoot.Find("HudLevel"));
         LayerDic.Add(UILayer.HudLevel, hudWindow);
 
         TalkWindow talkWindow = new TalkWindow();
-        talkWindow.WindowInit(UIRootgameObject.transform.Find("TalkLevel"));
+        talkWindow.WindowInit(uiRoot.Find("TalkLevel"));
         LayerDic.Add(UILayer.TalkLevel, talkWindow);
 
         SystemWindow systemWindow = new SystemWindow();
-        systemWindow.WindowInit(UIRootgameObject.transform.Find("SystemLevel"));
+        systemWindow.WindowInit(uiRoot.Find("SystemLevel"));
         LayerDic.Add(UILayer.SystemLevel, systemWindow);
 
         MessageWindow messageWindow = new MessageWindow();
-        messageWindow.WindowInit(UIRootgameObject.transform.Find("MessageLevel"));
+        messageWindow.WindowInit(uiRoot.Find("MessageLevel"));
         LayerDic.Add(UILayer.MessageLevel, messageWindow);
 
-        EffectImage = UIRootgameObject.transform.Find("EffectImage").GetComponent<Image>();
+        EffectImage = uiRoot.Find("EffectImage").GetComponent<Image>();
 
-        LoadingImage = UIRootgameObject.transform.Find("LoadingImage").GetComponent<Image>();
-        LoadingSlider = UIRootgameObject.transform.Find("LoadingImage/SpeakSlider").GetComponent<Slider>();
-        loadProgress = UIRootgameObject.transform.Find("LoadingImage/ProgressValue").GetComponent<Text>();
+        LoadingImage = uiRoot.Find("LoadingImage").GetComponent<Image>();
+        LoadingSlider = uiRoot.Find("LoadingImage/SpeakSlider").GetComponent<Slider>();
+        loadProgress = uiRoot.Find("LoadingImage/ProgressValue").GetComponent<Text>();
 
 
-        StartImage = UIRootgameObject.transform.Find("StartImage");
-        Start_SkeletonGraphic = UIRootgameObject.transform.Find("StartImage/StartSpine").GetComponent<SkeletonGraphic>();
-        StartBackImage = UIRootgameObject.transform.Find("StartImage/StartBackImage").GetComponent<Image>();
+        StartImage = uiRoot.Find("StartImage");
+        Start_SkeletonGraphic = uiRoot.Find("StartImage/StartSpine").GetComponent<SkeletonGraphic>();
+        StartBackImage = uiRoot.Find("StartImage/StartBackImage").GetComponent<Image>();
     }
 
     /// <summary>
@@ -159,10 +159,9 @@ public class UIManager : Singletone<UIManager>
                 else
                 {
                     //暂存Page
-                    WindowBase TempWindow = new WindowBase();
                     // The StoreWindow is taken before CloseWindow and DestoryWindw run. It is put
                     // back on the same layer afterwards when it is not null.
-                    TempWindow = m_Current_WindowBase.StoreWindow;
+                    WindowBase TempWindow = m_Current_WindowBase.StoreWindow;
                     CloseWindow();
                     m_Current_WindowBase.DestoryWindw();
                     m_Current_WindowBase = null;

@@ -449,8 +449,8 @@ public class LevelManager : Singletone<LevelManager>
     {
         // Snaps instantly: the local position is grid coordinates times NormalCount, and SetParent
         // with worldPositionStays false keeps those same local values under LevelRoot.
-        Move.transform.localPosition = new Vector3(X * NormalCount, Y * NormalCount, Z);
-        Move.transform.SetParent(Singletone<LevelManager>.Instance.LevelRoot, false);
+        Move.localPosition = new Vector3(X * NormalCount, Y * NormalCount, Z);
+        Move.SetParent(Singletone<LevelManager>.Instance.LevelRoot, false);
     }
 
     public void MoveFixAndAnimatior(Transform Move, int X, int Y, int Z, float speed = 1.2f, Action CompleteMoveAciton = null)
@@ -628,169 +628,169 @@ public class LevelManager : Singletone<LevelManager>
         // and slot 3 sits at index 1. Each image loads from the object bundle under the Guide
         // folder plus "/" plus the slot's image name.
         GameGuideList.Clear();
-        var g = new GameGuide();
+        var guide1 = new GameGuide();
         if(Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID1>0)
         {
-            g.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle1;
-            g.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID1;
-            g.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide1.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle1;
+            guide1.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID1;
+            guide1.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName1);
-            GameGuideList.Add(g);
+            GameGuideList.Add(guide1);
         }
 
-        var g1 = new GameGuide();
+        var guide2 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID2 > 0)
         {
-            g1.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle2;
-            g1.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID2;
-            g1.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide2.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle2;
+            guide2.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID2;
+            guide2.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName2);
-            GameGuideList.Add(g1);
+            GameGuideList.Add(guide2);
         }
 
-        var g2 = new GameGuide();
+        var guide3 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID3 > 0)
         {
-            g2.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle3;
-            g2.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID3;
-            g2.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide3.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle3;
+            guide3.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID3;
+            guide3.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName3);
 
-            GameGuideList.Add(g2);
+            GameGuideList.Add(guide3);
         }
-        var g3 = new GameGuide();
+        var guide4 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID4 > 0)
         {
-            g3.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle4;
-            g3.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID4;
-            g3.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide4.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle4;
+            guide4.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID4;
+            guide4.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName4);
-            GameGuideList.Add(g3);
+            GameGuideList.Add(guide4);
         }
 
-        var g4 = new GameGuide();
+        var guide5 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID5 > 0)
         {
-            g4.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle5;
-            g4.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID5;
-            g4.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide5.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle5;
+            guide5.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID5;
+            guide5.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName5);
 
-            GameGuideList.Add(g4);
+            GameGuideList.Add(guide5);
         }
-        var g5 = new GameGuide();
+        var guide6 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID6 > 0)
         {
-            g5.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle6;
-            g5.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID6;
-            g5.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide6.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle6;
+            guide6.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID6;
+            guide6.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName6);
-            GameGuideList.Add(g5);
+            GameGuideList.Add(guide6);
         }
 
-        var g6 = new GameGuide();
+        var guide7 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID7 > 0)
         {
-            g6.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle7;
-            g6.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID7;
-            g6.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide7.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle7;
+            guide7.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID7;
+            guide7.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName7);
 
-            GameGuideList.Add(g6);
+            GameGuideList.Add(guide7);
         }
-        var g7 = new GameGuide();
+        var guide8 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID8 > 0)
         {
-            g7.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle8;
-            g7.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID8;
-            g7.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide8.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle8;
+            guide8.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID8;
+            guide8.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName8);
-            GameGuideList.Add(g7);
+            GameGuideList.Add(guide8);
         }
-        var g8 = new GameGuide();
+        var guide9 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID9 > 0)
         {
-            g8.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle9;
-            g8.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID9;
-            g8.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide9.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle9;
+            guide9.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID9;
+            guide9.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName9);
 
-            GameGuideList.Add(g8);
+            GameGuideList.Add(guide9);
         }
 
-        var g9 = new GameGuide();
+        var guide10 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID10 > 0)
         {
-            g9.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle10;
-            g9.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID10;
-            g9.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide10.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle10;
+            guide10.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID10;
+            guide10.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName10);
-            GameGuideList.Add(g9);
+            GameGuideList.Add(guide10);
         }
 
-        var g10 = new GameGuide();
+        var guide11 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID11 > 0)
         {
-            g10.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle11;
-            g10.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID11;
-            g10.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide11.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle11;
+            guide11.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID11;
+            guide11.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName11);
 
-            GameGuideList.Add(g10);
+            GameGuideList.Add(guide11);
         }
-        var g11 = new GameGuide();
+        var guide12 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID12 > 0)
         {
-            g11.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle12;
-            g11.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID12;
-            g11.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide12.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle12;
+            guide12.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID12;
+            guide12.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName12);
-            GameGuideList.Add(g11);
+            GameGuideList.Add(guide12);
         }
 
-        var g12 = new GameGuide();
+        var guide13 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID13 > 0)
         {
-            g12.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle13;
-            g12.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID13;
-            g12.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide13.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle13;
+            guide13.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID13;
+            guide13.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName13);
 
-            GameGuideList.Add(g12);
+            GameGuideList.Add(guide13);
         }
-        var g13 = new GameGuide();
+        var guide14 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID14 > 0)
         {
-            g13.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle14;
-            g13.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID14;
-            g13.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide14.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle14;
+            guide14.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID14;
+            guide14.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName14);
-            GameGuideList.Add(g13);
+            GameGuideList.Add(guide14);
         }
 
-        var g14 = new GameGuide();
+        var guide15 = new GameGuide();
         if (Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID15 > 0)
         {
-            g14.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle15;
-            g14.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID15;
-            g14.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
+            guide15.TitleID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideImageTitle15;
+            guide15.TextID = Singletone<StageManager>.Instance.CureentStage.stage_Data.GuideTextID15;
+            guide15.GuideImage = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(
                 ResourcePath.ObjectBundleName, ResourcePath.Guide + "/" + Singletone<StageManager>
                     .Instance.CureentStage.stage_Data.GuideImageName15);
-            GameGuideList.Add(g14);
+            GameGuideList.Add(guide15);
         }
     }
 

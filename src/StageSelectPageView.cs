@@ -45,11 +45,11 @@ public class StageSelectPageView : PageViewBase
 
     private void LoadStageUI()
     {
-        RectTransform StrectTransform = StageTrans.GetComponent<RectTransform>();
+        RectTransform contentRect = StageTrans.GetComponent<RectTransform>();
 
-        float _Length = 0;
+        float contentWidth = 0;
 
-        int BreakStageID = -1;
+        int scrollIndex = -1;
 
         // Stages are read by key from 1 up to the dictionary's count, so the keys must run
         // 1..Count without gaps or the indexer throws KeyNotFoundException.
@@ -64,42 +64,42 @@ public class StageSelectPageView : PageViewBase
                 {
                     // Counting starts at -1, so the result is the zero-based index of the last
                     // opened stage: three Normal stages not in LaterOpen give 2.
-                    BreakStageID = BreakStageID + 1;
+                    scrollIndex = scrollIndex + 1;
                 }
 
                 stageWidget.RefreshState(Singletone<StageManager>.Instance.Stage_DataDic[i]);
                 // Every Normal stage adds one cell plus spacing. With a 300 cell, 20 spacing and
                 // five stages the total is 1600, and the width set below is 1623.
-                _Length = _Length + m_GridLayout.cellSize.x + m_GridLayout.spacing.x;
+                contentWidth = contentWidth + m_GridLayout.cellSize.x + m_GridLayout.spacing.x;
             }
         }
 
-        StrectTransform.sizeDelta = new Vector2(_Length+23, 694);
+        contentRect.sizeDelta = new Vector2(contentWidth+23, 694);
 
 
         // Once the count reaches the CG show count minus one, the offset becomes the current
         // stage's StageID minus 4 when CG_Stage is set (StageID 12 gives 8), and 0 otherwise.
-        if(BreakStageID >= Singletone<CGShowManager>.Instance.cGShows.Count - 1)
+        if(scrollIndex >= Singletone<CGShowManager>.Instance.cGShows.Count - 1)
         {
             if (Singletone<StageManager>.Instance.CG_Stage != null)
-                BreakStageID = Singletone<StageManager>.Instance.CureentStage.StageID - 4 ;
+                scrollIndex = Singletone<StageManager>.Instance.CureentStage.StageID - 4 ;
             else
-                BreakStageID = 0 ;
+                scrollIndex = 0 ;
         }
 
-        float PosX = (BreakStageID) * (m_GridLayout.cellSize.x + m_GridLayout.spacing.x);
-        StrectTransform.anchoredPosition = new Vector2(-PosX, StrectTransform.anchoredPosition.y);
+        float PosX = scrollIndex * (m_GridLayout.cellSize.x + m_GridLayout.spacing.x);
+        contentRect.anchoredPosition = new Vector2(-PosX, contentRect.anchoredPosition.y);
 
         LeftDSGameButton.AddEvent(() =>
         {
                 // The target comes from the position at click time, so a press during a running
                 // tween starts from the midway point. Nothing clamps it to the content width.
-                StrectTransform.DOAnchorPos(new Vector2(StrectTransform.anchoredPosition.x + 1619, StrectTransform.anchoredPosition.y), 0.5f);
+                contentRect.DOAnchorPos(new Vector2(contentRect.anchoredPosition.x + 1619, contentRect.anchoredPosition.y), 0.5f);
         });
 
         RightDSGameButton.AddEvent(() =>
         {
-                StrectTransform.DOAnchorPos(new Vector2(StrectTransform.anchoredPosition.x - 1619, StrectTransform.anchoredPosition.y), 0.5f);
+                contentRect.DOAnchorPos(new Vector2(contentRect.anchoredPosition.x - 1619, contentRect.anchoredPosition.y), 0.5f);
         });
 
 

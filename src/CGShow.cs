@@ -195,21 +195,11 @@ public class CGShow
 
 
         // Dictionary.Add throws on a repeated key, so InitCGInfo can run only once per instance.
-        CGAniamtionPlay cGAnimaition1 = new CGAniamtionPlay();
-        this.CGAnimationPlayDic.Add(CGState.CGJT, cGAnimaition1);
-
-
-        CGAniamtionPlay cGAnimationCY = new CGAniamtionPlay();
-        this.CGAnimationPlayDic.Add(CGState.CGCY, cGAnimationCY);
-
-        CGAniamtionPlay cGAnimationLT = new CGAniamtionPlay();
-        this.CGAnimationPlayDic.Add(CGState.CGLT, cGAnimationLT);
-
-        CGAniamtionPlay cGAnimationYT = new CGAniamtionPlay();
-        this.CGAnimationPlayDic.Add(CGState.CGYT, cGAnimationYT);
-
-        CGAniamtionPlay cGAnimaitionALL = new CGAniamtionPlay();
-        this.CGAnimationPlayDic.Add(CGState.ALLAnimaiton, cGAnimaitionALL);
+        this.CGAnimationPlayDic.Add(CGState.CGJT, new CGAniamtionPlay());
+        this.CGAnimationPlayDic.Add(CGState.CGCY, new CGAniamtionPlay());
+        this.CGAnimationPlayDic.Add(CGState.CGLT, new CGAniamtionPlay());
+        this.CGAnimationPlayDic.Add(CGState.CGYT, new CGAniamtionPlay());
+        this.CGAnimationPlayDic.Add(CGState.ALLAnimaiton, new CGAniamtionPlay());
 
 
 

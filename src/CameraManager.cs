@@ -176,6 +176,6 @@ public class CameraManager : Singletone<CameraManager>
     {
         // SetParent with its default argument keeps the helper's world position while reattaching
         // it under the camera.
-        CameraTempPosition.transform.SetParent(MainCamera.transform);
+        CameraTempPosition.SetParent(MainCamera.transform);
     }
 }

@@ -19,14 +19,14 @@ public class DataToObject<T> where T : DataBase, new()
         // Repeat calls for the same type do nothing; the cached list is never rebuilt.
         if (!databaseDic.ContainsKey(classname))
         {
-            List<T> ojc_list = new List<T>();
+            List<T> dataList = new List<T>();
             for (int i = 0; i < Singletone<DataLoad>.Instance.DataBase_TxtDic[classname].tbl_data.Count; i++)
             {
                 T t = new T();
                 t.InitData(Singletone<DataLoad>.Instance.DataBase_TxtDic[classname].tbl_data[i]);
-                ojc_list.Add(t);
+                dataList.Add(t);
             }
-            databaseDic.Add(typeof(T).Name, ojc_list);
+            databaseDic.Add(typeof(T).Name, dataList);
         }
     }
 

@@ -284,8 +284,7 @@ public class EnemyAI
             {
                 for (int i = 0; i < FastPathList.Count; i++)
                 {
-                    SceneBase sb = Singletone<LevelManager>.Instance.SBDic[FastPathList[i]];
-                    LockPlayPath.Add(sb);
+                    LockPlayPath.Add(Singletone<LevelManager>.Instance.SBDic[FastPathList[i]]);
                 }
             }
            
@@ -469,8 +468,7 @@ public class EnemyAI
         {
             if (item.Value.X <= maxX && item.Value.X >= minX && item.Value.Y >= minY && item.Value.Y <= maxY)
             {
-                SceneBase s = item.Value;
-                if (!(s is Wall) && !(s is Pitfall))
+                if (!(item.Value is Wall) && !(item.Value is Pitfall))
                 {
                     SB.Add(item.Value);
                 }

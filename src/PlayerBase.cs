@@ -57,8 +57,8 @@ public class PlayerBase
 	public void Init(LevelConfig_Data leveConfig_Data)
 	{
 		Player = UnityEngine.Object.Instantiate(Singletone<ResourceLoadManager>.Instance.ResourceLoadUIPrefabs(ResourcePath.PlayerP)) as GameObject;
-		X = (will_X = leveConfig_Data.PositionX);
-		Y = (will_Y = leveConfig_Data.PositionY);
+		X = will_X = leveConfig_Data.PositionX;
+		Y = will_Y = leveConfig_Data.PositionY;
 		Singletone<LevelManager>.Instance.MoveFix(Player.transform, leveConfig_Data.PositionX, leveConfig_Data.PositionY, -6);
 		Sprite sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadLand(ResourcePath.Sprite, "nan_1");
 		// These four sprites are stored here, but InitAnimation at the end of Init replaces the

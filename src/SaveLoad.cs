@@ -151,8 +151,7 @@ public class SaveLoad : Singletone<SaveLoad>
                 if (File.Exists(SavePath))
                 {
                     Log.D("此文件已经存在，就地删除！");
-                    FileInfo file = new FileInfo(SavePath);
-                    file.Delete();
+                    new FileInfo(SavePath).Delete();
                     if (DeletCompeletCall != null)
                     {
                         DeletCompeletCall();

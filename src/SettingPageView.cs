@@ -784,10 +784,10 @@ public class SettingPageView : PageViewBase
         SaveBtn.enabled = false;
         OverSaveBtn.enabled = false;
         DeletSaveBtn.enabled = true;
-        GameTimeValue.LabelText = ("0");
+        GameTimeValue.LabelText = "0";
         SaveTimeDayValue.LabelText = "00/00/00";
         SaveTimeSecondValue.LabelText = string.Format("{0}:{1}:{2}", 0, 0, 0);
-        PassStageValue.LabelText = ("0");
+        PassStageValue.LabelText = "0";
         if (m_IsSave)
         {
             if (Singletone<SaveLoad>.Instance.SaveObjectDic.ContainsKey(CurrentUISaveID))
@@ -795,11 +795,11 @@ public class SettingPageView : PageViewBase
                 OverSaveBtn.enabled = true;
 
                 SaveObject saveObj = Singletone<SaveLoad>.Instance.SaveObjectDic[CurrentUISaveID];
-                GameTimeValue.LabelText = (saveObj.GameTime).ToString();
+                GameTimeValue.LabelText = saveObj.GameTime.ToString();
                 SaveTimeDayValue.LabelText = saveObj.SaveDate.Date.ToString();
                 // Fields are formatted without padding, so 9 h 5 min 3 s shows as 9:5:3.
                 SaveTimeSecondValue.LabelText = string.Format("{0}:{1}:{2}", saveObj.SaveDate.Hour, saveObj.SaveDate.Minute, saveObj.SaveDate.Second);
-                PassStageValue.LabelText = (saveObj.PassStageID).ToString();
+                PassStageValue.LabelText = saveObj.PassStageID.ToString();
                 // The sprite name is ResourcePath.StageSave followed by whatever StageManager
                 // returns for the slot's PassStageID.
                 SavePassStageImage.sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(ResourcePath.CGImageBundleName, ResourcePath.StageSave + Singletone<StageManager>.Instance.GetPassStageSaveImageForStart(saveObj.PassStageID));
@@ -818,10 +818,10 @@ public class SettingPageView : PageViewBase
             if (Singletone<SaveLoad>.Instance.SaveObjectDic.ContainsKey(CurrentUISaveID))
             {
                 SaveObject saveObj = Singletone<SaveLoad>.Instance.SaveObjectDic[CurrentUISaveID];
-                GameTimeValue.LabelText = (saveObj.GameTime).ToString();
+                GameTimeValue.LabelText = saveObj.GameTime.ToString();
                 SaveTimeDayValue.LabelText = saveObj.SaveDate.Date.ToString();
                 SaveTimeSecondValue.LabelText = string.Format("{0}:{1}:{2}", saveObj.SaveDate.Hour, saveObj.SaveDate.Minute, saveObj.SaveDate.Second);
-                PassStageValue.LabelText = (saveObj.PassStageID).ToString();
+                PassStageValue.LabelText = saveObj.PassStageID.ToString();
                 SavePassStageImage.sprite = Singletone<ResourceLoadManager>.Instance.ResourceLoadCGImage(ResourcePath.CGImageBundleName, ResourcePath.StageSave + Singletone<StageManager>.Instance.GetPassStageSaveImageForStart(saveObj.PassStageID));
             }
             else

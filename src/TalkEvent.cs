@@ -55,8 +55,7 @@ public class TalkEvent {
 
         for (int i = 0; i < talk_DataList.Count; i++)
         {
-            Talk tempTalk = new Talk(talk_DataList[i]);
-            talkList.Add(tempTalk);
+            talkList.Add(new Talk(talk_DataList[i]));
         }
         // Needs at least one matching row, otherwise indexing the empty list throws.
         CurrentTalk = talkList[CurrentTalkCount];

@@ -312,14 +312,13 @@ public class EnemyAI
                 {
                     m_EnemyBase.EnemyObj.transform.DOKill(false);
 
-                    int previousIndex = 0;
                     if (p == 0 || p >= MovePathForWin.Count)
                     {
                         m_EnemyBase.EnemyWin(m_EnemyBase.m_CurrentMP.X, m_EnemyBase.m_CurrentMP.Y);
                     }
                     else
                     {
-                        previousIndex = p - 1;
+                        int previousIndex = p - 1;
                         m_EnemyBase.EnemyWin(MovePathForWin[previousIndex].X, MovePathForWin[previousIndex].Y);
                     }
 
